@@ -1,0 +1,189 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+using Random = UnityEngine.Random;
+using Debug = UnityEngine.Debug;
+
+using System;
+
+using System.Timers;
+
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+
+using game.define;
+
+//미션 카드데이터 연출
+
+public class  MissionInfoWindow:tk2dSprite
+{
+	GameObject 	C_timeMission;
+	public GameObject	C_comboMission;
+	public GameObject	C_cardMission;
+
+	
+	List<int> m_missionData;
+	
+	public System.Timers.Timer	m_timer;
+	
+	int	m_time;
+	
+	
+	public delegate void 	missionFaildeleget();
+	public event 		missionFaildeleget missionFailEvent;
+	
+	/// <summary>
+	/// These paths are resolved once, at construction, and the scene objects must already exist.
+	/// </summary>
+	public MissionInfoWindow()
+	{			
+		C_cardMission = GameObject.Find("board_mission/01/icon_crown");
+		C_timeMission = GameObject.Find("board_mission/02/icon_time");	
+		C_comboMission = GameObject.Find("board_mission/02/icon_cards");	
+	}
+	
+	
+	public void init (List<int> _missionData)
+	{
+		m_missionData = _missionData;
+	
+		remainMissionCardDisPlay();
+	}
+	
+	
+	/// <summary>
+	/// When CheckMissionCard returns 0, the main check turns on, and the time icon too if a time
+	/// goal is set. The label always shows the current count.
+	/// </summary>
+	void remainMissionCardDisPlay()
+	{
+		if(Game.s_util.CheckMissionCard()==0)
+		{
+			if(m_missionData[GameCommon.MISSION_TYPE_TIME] != 0)
+			{
+				C_timeMission.SetActive(true);
+			}
+		}
+		
+		if(Game.s_util.CheckMissionCard()==0)
+			Game.spMainMCheck.SetActive(true);
+	
+		if(Game.spMainMCount != null)
+			Game.spMainMCount.GetComponentInChildren<UILabel>().text = Game.s_util.CheckMissionCard().ToString();
+
+	}
+	
+	
+	/// <summary>
+	/// Safe before any timer exists. It stops only a running timer.
+	/// </summary>
+	public void pauseTimer()
+	{
+		if(m_timer == null)
+			return;
+		if (m_timer.Enabled)
+		{
+			m_timer.Stop();
+		}
+		
+	}
+	
+	
+	
+	/// <summary>
+	/// True when there is no combo goal or when the best combo meets it. The sound plays only the
+	/// first time the sub check is shown.
+	/// </summary>
+	public bool checkMissionSuccess()
+	{
+		
+		remainMissionCardDisPlay();
+		
+		Game.C_SubMissionInfoWindow.checkSubMissionSuccess();
+		
+		if(isComboMission())
+		{
+			if(m_missionData[GameCommon.MISSION_TYPE_COMBO] <= Game.C_gameData.m_bestCombo)
+			{
+				if(!Game.spSubMCheck.activeSelf)
+				{
+					if(GLOBAL_SM.EFF_ON)
+					{
+						AudioController.Play(SOUND_TYPE.INGAME_EFF5);
+					}
+					Game.spSubMCheck.SetActive(true);
+				}
+				
+				return true;
+				
+			}
+			
+		}else{
+			
+			return true;
+		}
+		
+		return false;
+		
+	}
+	
+	
+	
+	/// <summary>
+	/// Order is time, combo, main. Both sub entries read the same spSubMCheck, and a goal of 0
+	/// reports false.
+	/// </summary>
+	public List<bool> getMissionState()
+	{
+		List<bool>  _state = new List<bool>();
+		
+		
+		if(GLOBAL_SM.n_missionTime != 0)
+		{
+			_state.Add(Game.spSubMCheck.activeSelf);
+		}else{
+			_state.Add(false);
+		}
+		
+		if(GLOBAL_SM.n_missionCombo != 0)
+		{
+			_state.Add(Game.spSubMCheck.activeSelf);
+		}else{
+			_state.Add(false);
+		}
+		
+		_state.Add(Game.spMainMCheck.activeSelf);
+		
+		return _state;
+	}
+	
+	
+	public void missionStateUpdate()
+	{
+		List<bool>  _state = getMissionState();
+	}
+	
+	
+	public bool isTimeMission()
+	{
+		// The count must exceed index+1, so an entry that is last in the list counts as absent.
+		if(m_missionData!=null && m_missionData.Count > GameCommon.MISSION_TYPE_TIME + 1)
+		{
+			return (m_missionData[GameCommon.MISSION_TYPE_TIME] != 0);
+		}
+		
+		return false;
+	}
+	
+	
+	public bool isComboMission()
+	{
+		if(m_missionData!=null && m_missionData.Count > GameCommon.MISSION_TYPE_COMBO + 1)
+		{
+			return m_missionData[GameCommon.MISSION_TYPE_COMBO] != 0;
+		}
+		
+		return false;
+	}
+	
+}
