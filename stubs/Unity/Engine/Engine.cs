@@ -1,0 +1,209 @@
+// Stand-in for the Unity engine's player loop: a fixed 1/30 s frame steps Awake/Start/Update,
+// coroutines, the tween hook and pending destroys and scene loads. The Player drives it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        public const float FrameTime = 1f / 30f;
+        static readonly List<GameObject> live = new List<GameObject>();
+        static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Action> loads = new List<Action>();
+        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
+        /// <summary>The Player's scene table: builds the named scene's objects, false when unknown.</summary>
+        public static Func<string, bool> SceneBuilder;
+        /// <summary>Tween engines (HOTween) step here each frame, after coroutines.</summary>
+        public static event Action Tweens;
+        public static string LoadedScene = "";
+        public static bool QuitRequested;
+
+        internal static IEnumerable<GameObject> Live { get { return live.Where(g => !g.destroyed).ToArray(); } }
+        internal static void Register(GameObject go) { live.Add(go); }
+        internal static void Unregister(GameObject go) { live.Remove(go); }
+
+        internal static MethodInfo FindMethod(Type t, string name)
+        {
+            string key = t.FullName + "." + name;
+            if (!methods.TryGetValue(key, out MethodInfo m))
+            {
+                for (Type s = t; s != null && m == null; s = s.BaseType)
+                    m = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+                methods[key] = m;
+            }
+            return m;
+        }
+
+        /// <summary>Calls an engine message (Awake, Start, Update ...) as Unity does: an exception is logged, the loop goes on.</summary>
+        internal static void Call(MonoBehaviour mb, string name)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), name);
+            if (m == null || m.GetParameters().Length != 0) return;
+            try
+            {
+                object r = m.Invoke(mb, null);
+                if (r is IEnumerator e) mb.StartCoroutine(e);
+            }
+            catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
+        }
+
+        public static GameObject FindPath(string path, bool makeBlank)
+        {
+            string[] parts = path.TrimStart('/').Split('/');
+            IEnumerable<GameObject> candidates = live.Where(g => !g.destroyed && g.name == parts[parts.Length - 1]);
+            foreach (GameObject g in candidates)
+            {
+                Transform t = g.transform;
+                bool match = true;
+                for (int i = parts.Length - 2; i >= 0 && match; i--)
+                {
+                    t = t.parent;
+                    match = t != null && t.name == parts[i];
+                }
+                if (match && g.activeInHierarchy) return g;
+            }
+            if (!makeBlank || candidates.Any()) return null;
+            // Nothing made this name: it is scene art, stood in for by a blank object.
+            Transform parent = null;
+            GameObject made = null;
+            foreach (string part in parts)
+            {
+                made = parent == null ? FindPath(part, false) : parent.Find(part).gameObject;
+                if (made == null) { made = new GameObject(part) { blank = true }; }
+                parent = made.transform;
+            }
+            return made;
+        }
+
+        public static GameObject CreateBlank(string name) { return new GameObject(name) { blank = true }; }
+
+        internal static void QueueDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
+
+        internal static void QueueLoad(string scene, bool additive, AsyncOperation op)
+        {
+            loads.Add(() =>
+            {
+                if (!additive)
+                {
+                    foreach (GameObject g in live.Where(g => g.transform.parent == null && !g.keep).ToArray()) g.DestroyNow();
+                    Time.levelStart = Time.time;
+                }
+                LoadedScene = scene;
+                Debug.Log("[scene] " + (additive ? "add " : "load ") + scene);
+                if (SceneBuilder == null || !SceneBuilder(scene)) Debug.LogError("Scene '" + scene + "' is not in the scene table");
+                if (op != null) op.isDone = true;
+            });
+        }
+
+        /// <summary>Loads a scene at once (the Player's start).</summary>
+        public static void LoadNow(string scene, bool additive)
+        {
+            QueueLoad(scene, additive, null);
+            RunLoads();
+        }
+
+        static void RunLoads()
+        {
+            while (loads.Count > 0)
+            {
+                Action a = loads[0];
+                loads.RemoveAt(0);
+                a();
+            }
+        }
+
+        /// <summary>Steps one frame of 1/30 s.</summary>
+        public static void Step()
+        {
+            Time.Advance(FrameTime);
+            foreach (GameObject g in live.ToArray())
+            {
+                if (g.destroyed || !g.activeInHierarchy) continue;
+                foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToArray())
+                {
+                    if (mb.destroyed || !mb.enabled || mb.started) continue;
+                    mb.DoAwake();
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
+            }
+            foreach (string message in new[] { "Update", "LateUpdate" })
+                foreach (MonoBehaviour mb in Behaviours())
+                    if (mb.started && mb.enabled) Call(mb, message);
+            foreach (MonoBehaviour mb in Behaviours())
+                foreach (Coroutine c in mb.routines.ToArray()) Resume(c, false);
+            foreach (MonoBehaviour mb in Behaviours())
+                foreach (Coroutine c in mb.routines.ToArray()) Resume(c, true);
+            Tweens?.Invoke();
+            foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+            {
+                if (d.Value > Time.time) continue;
+                destroys.Remove(d);
+                d.Key.DestroyNow();
+            }
+            RunLoads();
+            Input.EndFrame();
+        }
+
+        static IEnumerable<MonoBehaviour> Behaviours()
+        {
+            return live.ToArray().Where(g => !g.destroyed && g.activeInHierarchy)
+                .SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray()).Where(mb => !mb.destroyed);
+        }
+        static bool Ready(Coroutine co, bool endOfFrame)
+        {
+            switch (co.waitingOn)
+            {
+                case null: return !endOfFrame;
+                case WaitForEndOfFrame _: return endOfFrame;
+                case WaitForSeconds _: return !endOfFrame && Time.time >= co.until - 0.0001f;
+                case Coroutine c: return c.done;
+                case AsyncOperation op: return op.isDone;
+                case WWW www: return www.isDone;
+                case CustomYieldInstruction y: return !y.keepWaiting;
+                default: return !endOfFrame;
+            }
+        }
+
+        static void Resume(Coroutine c, bool endOfFrame)
+        {
+            if (c.done || !Ready(c, endOfFrame)) return;
+            Advance(c);
+        }
+
+        internal static void Advance(Coroutine c)
+        {
+            while (c.stack.Count > 0 && !c.done)
+            {
+                IEnumerator e = c.stack.Peek();
+                bool more;
+                try { more = e.MoveNext(); }
+                catch (Exception ex) { Debug.LogException(ex); more = false; c.stack.Clear(); }
+                if (!more) { if (c.stack.Count > 0) c.stack.Pop(); c.waitingOn = null; continue; }
+                object y = e.Current;
+                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
+                if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
+                if (y is WWW www) www.Begin();
+                c.waitingOn = y;
+                return;
+            }
+            c.done = true;
+            c.owner.routines.Remove(c);
+        }
+
+        /// <summary>Forgets every object (tests start from nothing).</summary>
+        public static void Reset()
+        {
+            foreach (GameObject g in live.ToArray()) g.DestroyNow();
+            live.Clear(); destroys.Clear(); loads.Clear();
+            LoadedScene = ""; QuitRequested = false;
+            Time.Reset();
+        }
+    }
+}
