@@ -27,29 +27,29 @@ public class CardCommon {
     /// Obstacle ids are stored in m_type by obstacle card constructors such as OBSTACLE_BOMB_CARD
     /// in BombCard and OBSTACLE_BRUSH_CARD in BrushCard.
     /// </summary>
-    public static int OBSTACLE_LOCK_CARD = 1;
-    public static int OBSTACLE_KEY_CARD = 2;
-    public static int OBSTACLE_LIFE_CARD = 3;
-    public static int OBSTACLE_COMBO_CARD = 4;
-    public static int OBSTACLE_CHANGE_CARD = 5;
-    public static int OBSTACLE_MUMMY_CARD = 6;
-    public static int OBSTACLE_JOKER_CARD = 7;
-    public static int OBSTACLE_BOMB_CARD = 8;
-    public static int OBSTACLE_GOLD_CARD = 9;
-    public static int OBSTACLE_TURN_CARD = 10;
-    public static int OBSTACLE_RANDOM_CARD = 11;
-    public static int OBSTACLE_BRUSH_CARD = 12;
-    public static int OBSTACLE_CHANGEREVERSE_CARD = 13;
-    public static int OBSTACLE_PLUS_CARD = 14;
-    public static int OBSTACLE_DOUBLE_LOCK_CARD = 15;
-    public static int OBSTACLE_CARPET_CARD = 16;
-    public static int OBSTACLE_INVERT_CARD=17;
-    public static int OBSTACLE_KNIFE_CARD = 18;
-    public static int OBSTACLE_HAT_CARD = 19;
+    public const int OBSTACLE_LOCK_CARD = 1;
+    public const int OBSTACLE_KEY_CARD = 2;
+    public const int OBSTACLE_LIFE_CARD = 3;
+    public const int OBSTACLE_COMBO_CARD = 4;
+    public const int OBSTACLE_CHANGE_CARD = 5;
+    public const int OBSTACLE_MUMMY_CARD = 6;
+    public const int OBSTACLE_JOKER_CARD = 7;
+    public const int OBSTACLE_BOMB_CARD = 8;
+    public const int OBSTACLE_GOLD_CARD = 9;
+    public const int OBSTACLE_TURN_CARD = 10;
+    public const int OBSTACLE_RANDOM_CARD = 11;
+    public const int OBSTACLE_BRUSH_CARD = 12;
+    public const int OBSTACLE_CHANGEREVERSE_CARD = 13;
+    public const int OBSTACLE_PLUS_CARD = 14;
+    public const int OBSTACLE_DOUBLE_LOCK_CARD = 15;
+    public const int OBSTACLE_CARPET_CARD = 16;
+    public const int OBSTACLE_INVERT_CARD=17;
+    public const int OBSTACLE_KNIFE_CARD = 18;
+    public const int OBSTACLE_HAT_CARD = 19;
 
-    public static int OBSTACLE_HALLOWEEN_CARD = 144;
-    public static int OBSTACLE_THANKS_CARD = 145;
-    public static int OBSTACLE_PATRICK_CARD = 146;
+    public const int OBSTACLE_HALLOWEEN_CARD = 144;
+    public const int OBSTACLE_THANKS_CARD = 145;
+    public const int OBSTACLE_PATRICK_CARD = 146;
     
 
     public static int CARD_NUMBER_ONE = 1;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using kino;
 
 /// <summary>
 /// Routes one card event at a time: sendEvent stores the event in fields, then runs eventListener
@@ -390,8 +389,8 @@ public class CardEventManager {
 				
 				// For hold_in, CardDataobj must be a HoldArea. The held card is read from that
 				// area.
-				CardData _holdcard = (CardDataobj as game.act.HoldArea).m_holdCard;
-				CardMotion.HoldIn(_holdcard,(CardDataobj as game.act.HoldArea));
+				CardData _holdcard = (CardDataobj as HoldArea).m_holdCard;
+				CardMotion.HoldIn(_holdcard,(CardDataobj as HoldArea));
 			}
 			
 			this.removeEventHandlers();

@@ -1,8 +1,6 @@
 using UnityEngine;
 using game.define;
 using Data.Storage.GameInfo;
-using Data.Storage.Service;
-using Data.Storage.Service.impl;
 
 /// <summary>
 /// 고객이 카드를 구매할 수 있는 신호 팝업의 컨트롤러

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Keeps a list of FlipoverCard wrappers that is reused across flips. An entry is reused once its

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using game.define;
 using Data.Storage.GameInfo;
-using Data.Storage.Service;
-using Data.Storage.Service.impl;
 
 /// <summary>
 /// 카드해결 신호 팝업의 컨트롤러, 친구의 이미지를 불러온다 친구가 없으면 팝업창이 나오지 않음

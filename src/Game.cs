@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using game.data.mapdata;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
-using game.define.Store;
-using Solitaire;
 using JsonFx.Json;
 using System;
+using game2;
+using game.view.window;
 
 public class Game : MonoBehaviour {
 

@@ -5,8 +5,6 @@
  */
 using UnityEngine;
 using Holoville.HOTween;
-using Facebook.MiniJSON;
-using HutongGames.PlayMaker;
 using SmoothMoves;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using game.define;
-using Login.GameFramework;
 
 /// <summary>
 /// 컨티뉴 팝업, 각각 구매, 퀴트, 게임오버의 3가지 상황에 대하여 핸들러 함수를 가지고 있음

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.UI.Animation;
 using SmoothMoves;
 using Holoville.HOTween;
 /// <summary>

@@ -10,7 +10,6 @@ using Ionic.Zlib;
 using System.Security;
 
 using game.define;
-using Road;
 public class c_synch_end
 {
 	public string result;

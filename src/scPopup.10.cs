@@ -6,7 +6,6 @@ using Ionic.Zlib;
 using System.Linq;
 using JsonFx.Json;
 using System.Security.Cryptography;
-using UnityEngine.UI;
 
 public partial class scPopup : MonoBehaviour {
 

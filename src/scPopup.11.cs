@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using HutongGames.PlayMaker;
 using System;
 using System.Linq;
-using SimpleJSON;
-using Facebook.MiniJSON;
 
 
 public partial class scPopup : MonoBehaviour {

@@ -16,25 +16,25 @@ public partial class scPopup : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{ 
-		if (define.GLOBAL_SM.bRetry_net==true)
+		if (game.define.GLOBAL_SM.bRetry_net==true)
 		{
 			// Returning here skips everything else this frame, so the queue and the back button
 			// wait until retryNet returns false.
-			define.GLOBAL_SM.bRetry_net = retryNet();
+			game.define.GLOBAL_SM.bRetry_net = retryNet();
 			return;
 		}
 		//scStartScene의 connect함수에서 연결 끊어졌을 때 팝업 띄움
-		if (define.GLOBAL_SM.bConnectionload == true)
+		if (game.define.GLOBAL_SM.bConnectionload == true)
 		{
 			this.setLoading(false);
-			define.GLOBAL_SM.bConnectionload = false;
+			game.define.GLOBAL_SM.bConnectionload = false;
 			DrawConnectionlostpopup();
 		}
 		
-		if (define.GLOBAL_SM.bConnect == true
-			&& define.GLOBAL_SM.bNoLoading == false)
+		if (game.define.GLOBAL_SM.bConnect == true
+			&& game.define.GLOBAL_SM.bNoLoading == false)
 		{ 			
-			 if (define.GLOBAL_SM.bConnectInit == false)
+			 if (game.define.GLOBAL_SM.bConnectInit == false)
 			 {
 			 }
 			 
@@ -49,40 +49,40 @@ public partial class scPopup : MonoBehaviour
 			 }
 		}
 
-		if (define.GLOBAL_SM.bExit == true)
+		if (game.define.GLOBAL_SM.bExit == true)
 		{
 			// The flag is cleared before the guards below, so a back press that arrives during
 			// loading or a popup animation is dropped, not deferred.
-			define.GLOBAL_SM.bExit = false;
+			game.define.GLOBAL_SM.bExit = false;
 			
-			if (define.GLOBAL_SM.bLoading == true
+			if (game.define.GLOBAL_SM.bLoading == true
 				|| bAni == true
-				|| define.GLOBAL_SM.bPopupAniStart == true
-				|| define.GLOBAL_SM.bLoadingScene == true)
+				|| game.define.GLOBAL_SM.bPopupAniStart == true
+				|| game.define.GLOBAL_SM.bLoadingScene == true)
 				return;
 			// The reload popup cannot be closed or replaced with the back button.
-			if (define.GLOBAL_SM.popup_idx == define.GAME_STATE.POPUP_RELOAD)
+			if (game.define.GLOBAL_SM.popup_idx == game.define.GAME_STATE.POPUP_RELOAD)
 				return;
 			
-			if (define.GLOBAL_SM.bShowpopup == true)
+			if (game.define.GLOBAL_SM.bShowpopup == true)
 			{
 				ClosePopup();
 			}
 			else
 			{
-				if (define.GLOBAL_SM.popupSequence != null)
+				if (game.define.GLOBAL_SM.popupSequence != null)
 				{
 					// Queued popups are discarded so that none of them opens after the exit dialog
 					// is closed.
-					define.GLOBAL_SM.popupSequence.Clear();	
+					game.define.GLOBAL_SM.popupSequence.Clear();	
 				}
 				DrawExitpopup();
 			}			
 		}
 		
-		if (define.GLOBAL_SM.popup_idx == define.GAME_STATE.POPUP_TUTORIAL_HELP)
+		if (game.define.GLOBAL_SM.popup_idx == game.define.GAME_STATE.POPUP_TUTORIAL_HELP)
 		{
-			if (define.GAME_STATE.CURRENT_STATE == define.GAME_STATE.GAME_START)
+			if (game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.GAME_START)
 			{
 				tuto_cnt++;
 				// The hint frame changes every 30 frames. With two frames, tuto_idx goes 0 then 1
@@ -160,7 +160,7 @@ public partial class scPopup : MonoBehaviour
 				}
 			}
 		}
-		if (define.GLOBAL_SM.popup_idx == define.GAME_STATE.POPUP_TUTO_HELP)
+		if (game.define.GLOBAL_SM.popup_idx == game.define.GAME_STATE.POPUP_TUTO_HELP)
 		{
 			// Here tuto_cnt increases whether or not a hint is active, and the 30-frame and
 			// 20-frame checks both read the same counter.
@@ -228,17 +228,17 @@ public partial class scPopup : MonoBehaviour
 		}
 		
 		//팝업창이 떠있으면 리턴
-		if (define.GLOBAL_SM.bShowpopup == true) return;
+		if (game.define.GLOBAL_SM.bShowpopup == true) return;
 		
 		// 팝업창 순회하면서 해당 팝업 그림 
-		if (define.GLOBAL_SM.popupSequence != null)
+		if (game.define.GLOBAL_SM.popupSequence != null)
 		{
 			// Only the head of the queue is handled, so at most one popup is drawn per frame, and
 			// only while bShowpopup is false.
-			if (define.GLOBAL_SM.popupSequence.Count == 0)
+			if (game.define.GLOBAL_SM.popupSequence.Count == 0)
 				return;
 				
-			switch (define.GLOBAL_SM.popupSequence[0])
+			switch (game.define.GLOBAL_SM.popupSequence[0])
 			{
 					// Each code maps to one popup. Event codes draw only while their login and
 					// event flags are set; otherwise the entry is dropped with nothing shown.
@@ -279,34 +279,34 @@ public partial class scPopup : MonoBehaviour
 					case 26:	DrawNewItemUnlockedpopup();	break;
 					
 					case 27:	DrawExitpopup();	break;
-					case 30:	if (define.CONST_VALUE.MOBIL_EVENT_MODE)	DrawMobileEventpopup();	break;
-					case 31:	if (define.CONST_VALUE.MOBIL_EVENT_MODE)	DrawMobileRewardpopup();	break;
-					case 32:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Halloween_Event)	DrawHalloweenInfopopup();	break;
-					case 33:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Halloween_Event)	DrawHalloweenRewardpopup();	break;
-					case 34:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Halloween_Event)	DrawHalloweenPumpkinpopup();	break;
-					case 35:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Thanks_Event)	DrawThanksInfopopup();	break;
-					case 36:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Thanks_Event)	DrawThanksCardpopup();	break;
-					case 37:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Thanks_Event)	DrawThanksRewardpopup();	break;
-					case 38:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Thanks_Event)	DrawThanksClosepopup();	break;
+					case 30:	if (game.define.CONST_VALUE.MOBIL_EVENT_MODE)	DrawMobileEventpopup();	break;
+					case 31:	if (game.define.CONST_VALUE.MOBIL_EVENT_MODE)	DrawMobileRewardpopup();	break;
+					case 32:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Halloween_Event)	DrawHalloweenInfopopup();	break;
+					case 33:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Halloween_Event)	DrawHalloweenRewardpopup();	break;
+					case 34:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Halloween_Event)	DrawHalloweenPumpkinpopup();	break;
+					case 35:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Thanks_Event)	DrawThanksInfopopup();	break;
+					case 36:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Thanks_Event)	DrawThanksCardpopup();	break;
+					case 37:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Thanks_Event)	DrawThanksRewardpopup();	break;
+					case 38:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Thanks_Event)	DrawThanksClosepopup();	break;
 					
-					case 40:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Christmas_Event)	DrawChristmasInfopopup();	break;
-					case 41:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Christmas_Event)	DrawChristmasCardSkinpopup();	break;
+					case 40:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Christmas_Event)	DrawChristmasInfopopup();	break;
+					case 41:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Christmas_Event)	DrawChristmasCardSkinpopup();	break;
 					
-					case 42:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Christmas_Event)	DrawChristmasJewelpopup();	break;
-					case 43:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Christmas_Event)	DrawChristmasIngame();	break;
-					case 44:	if (define.GLOBAL_SM.bLogin && define.GLOBAL_SM.Christmas_Event)	DrawChristmasRewardpopup();	break;
+					case 42:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Christmas_Event)	DrawChristmasJewelpopup();	break;
+					case 43:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Christmas_Event)	DrawChristmasIngame();	break;
+					case 44:	if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.Christmas_Event)	DrawChristmasRewardpopup();	break;
 					case 45:	DrawReloadpopup();	break;//스킨 마켓 리로드 
 					case 46:	DrawValentineDayInfo();	break;
-					case 47:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.DAILY_COIN_CARD)				DrawDailyCoinCardInfo();	break;
-					case 48:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.DAILY_COIN_CARD)				DrawDailyCoinCardTotal();	break;
-					case 49:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.SYNC_EVENT_MODE && define.GLOBAL_SM.Sync_Event)		DrawSyncEventInfo();	break;
-					case 50:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.SYNC_EVENT_MODE && define.GLOBAL_SM.Sync_Event)		DrawSyncEventResult();	break;
+					case 47:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.DAILY_COIN_CARD)				DrawDailyCoinCardInfo();	break;
+					case 48:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.DAILY_COIN_CARD)				DrawDailyCoinCardTotal();	break;
+					case 49:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.SYNC_EVENT_MODE && game.define.GLOBAL_SM.Sync_Event)		DrawSyncEventInfo();	break;
+					case 50:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.SYNC_EVENT_MODE && game.define.GLOBAL_SM.Sync_Event)		DrawSyncEventResult();	break;
 					case 51:	break;
-					case 52:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.STPATRICK_EVENT_MODE && define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventInfo();	break;
-					case 53:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.STPATRICK_EVENT_MODE && define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventCard();	break;
-					case 54:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.STPATRICK_EVENT_MODE && define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventReward();	break;
-					case 55:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.STPATRICK_EVENT_MODE && define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventSkin();	break;
-					case 56:	if (define.GLOBAL_SM.bLogin && define.CONST_VALUE.COMBO_TEXT_SYSTEM)	DrawComboSystemPopup();	break;
+					case 52:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.STPATRICK_EVENT_MODE && game.define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventInfo();	break;
+					case 53:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.STPATRICK_EVENT_MODE && game.define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventCard();	break;
+					case 54:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.STPATRICK_EVENT_MODE && game.define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventReward();	break;
+					case 55:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.STPATRICK_EVENT_MODE && game.define.GLOBAL_SM.Patrick_Event)	DrawPatrickEventSkin();	break;
+					case 56:	if (game.define.GLOBAL_SM.bLogin && game.define.CONST_VALUE.COMBO_TEXT_SYSTEM)	DrawComboSystemPopup();	break;
 					case 57:	DrawIngameHelp();	break;
 					case 58:	DrawRating();	break;
 					case 59:	DrawNewStageOpen();	break;
@@ -314,7 +314,7 @@ public partial class scPopup : MonoBehaviour
 			}
 			// The head is removed even when nothing was drawn, so a skipped entry does not block
 			// the queue.
-			define.GLOBAL_SM.popupSequence.RemoveAt(0);
+			game.define.GLOBAL_SM.popupSequence.RemoveAt(0);
 		}
 	}
 	
@@ -328,11 +328,11 @@ public partial class scPopup : MonoBehaviour
 //init
 		mcModel = null;
 
-		if (define.GLOBAL_SM.s_numOfMail > 0)
+		if (game.define.GLOBAL_SM.s_numOfMail > 0)
 		{
-			mcModel = new MessageCenterData[define.GLOBAL_SM.s_numOfMail];
-			c_util.N_LOG("GlobalLobby.s_numOfMai=" + define.GLOBAL_SM.s_numOfMail);
-			for (int i = 0; i < define.GLOBAL_SM.s_numOfMail; i++)
+			mcModel = new MessageCenterData[game.define.GLOBAL_SM.s_numOfMail];
+			c_util.N_LOG("GlobalLobby.s_numOfMai=" + game.define.GLOBAL_SM.s_numOfMail);
+			for (int i = 0; i < game.define.GLOBAL_SM.s_numOfMail; i++)
 			{
 				string strTarget_box = null;
 				// target_box is optional and is passed as null when absent.
@@ -382,7 +382,7 @@ public partial class scPopup : MonoBehaviour
 	{
         // The retry type is set before the request so that a retry after a lost connection repeats
         // the purchase call.
-        define.GLOBAL_SM.retry_type = define.GAME_STATE.NETWORK_PURCHASE;
+        game.define.GLOBAL_SM.retry_type = game.define.GAME_STATE.NETWORK_PURCHASE;
 		WWWForm form = new WWWForm();
 		foreach (KeyValuePair<string, string> post_arg in post)
 		{
@@ -395,7 +395,7 @@ public partial class scPopup : MonoBehaviour
 	
 	IEnumerator IAPresultPOST_Http(string url, Dictionary<string, string> post) 
 	{
-        define.GLOBAL_SM.retry_type = define.GAME_STATE.NETWORK_PURCHASE;
+        game.define.GLOBAL_SM.retry_type = game.define.GAME_STATE.NETWORK_PURCHASE;
 
 	  	c_util.N_LOG("test IAPresultPOST_Http : " + url);
 
@@ -434,28 +434,28 @@ public partial class scPopup : MonoBehaviour
 			 nGetExchangeVal = c_xmlLoad.getExchangeXML2(https.Response.DataAsText);
 			// When logged in, the server value replaces the gem count. When offline, it is added
 			// to the decoded local count, re-encrypted and saved locally.
-			if(define.GLOBAL_SM.bLogin)
+			if(game.define.GLOBAL_SM.bLogin)
 			{
-				define.GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt(nGetExchangeVal[0]);
+				game.define.GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt(nGetExchangeVal[0]);
 			}else{
-				define.GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt((EncryptedPlayerPrefs.decodingInt(define.GLOBAL_SM.jewelCnt))+nGetExchangeVal[0]);
+				game.define.GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt((EncryptedPlayerPrefs.decodingInt(game.define.GLOBAL_SM.jewelCnt))+nGetExchangeVal[0]);
 				c_data.saveLocalGameData();	
 			}
 			
 			// During play or on a game-fail screen the lobby is not shown, so the in-game top bar
 			// is updated.
-			if(define.GAME_STATE.CURRENT_STATE!= define.GAME_STATE.GAME_START 
-				&& define.GAME_STATE.CURRENT_STATE != define.GAME_STATE.GAME_FAIL_CARD_EMPTY 
-				&& define.GAME_STATE.CURRENT_STATE != define.GAME_STATE.GAME_FAIL_BOMB 
-				&& define.GAME_STATE.CURRENT_STATE != define.GAME_STATE.GAME_FAIL_COMBO )
-						scLobby.Instance.setJewel (EncryptedPlayerPrefs.decodingInt(define.GLOBAL_SM.jewelCnt));
+			if(game.define.GAME_STATE.CURRENT_STATE!= game.define.GAME_STATE.GAME_START 
+				&& game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.GAME_FAIL_CARD_EMPTY 
+				&& game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.GAME_FAIL_BOMB 
+				&& game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.GAME_FAIL_COMBO )
+						scLobby.Instance.setJewel (EncryptedPlayerPrefs.decodingInt(game.define.GLOBAL_SM.jewelCnt));
 			else 
 				Game.topJewelSetting();
 			// Clearing bConnect on both outcomes stops the timeout check in Update from firing for
 			// this request.
-			define.GLOBAL_SM.bConnect = false;
-            define.GLOBAL_SM.bConnectInit = false;
-			if (define.GLOBAL_SM.EFF_ON == true)
+			game.define.GLOBAL_SM.bConnect = false;
+            game.define.GLOBAL_SM.bConnectInit = false;
+			if (game.define.GLOBAL_SM.EFF_ON == true)
 				AudioController.Play(SOUND_TYPE.COMMON_EFF6);
 				
 			this.setLoading(false);
@@ -463,8 +463,8 @@ public partial class scPopup : MonoBehaviour
 			Debug.Log("_error = " + _error);
 				
 			this.setLoading(false);
-			define.GLOBAL_SM.bConnect = false;
-            define.GLOBAL_SM.bConnectInit = false;
+			game.define.GLOBAL_SM.bConnect = false;
+            game.define.GLOBAL_SM.bConnectInit = false;
 			c_util.connectionLost();
 		}		
 	}
@@ -472,10 +472,10 @@ public partial class scPopup : MonoBehaviour
 	public void CallPopup(int idx, string filename)
 	{
 		// bShowpopup is set first, so Update stops draining the queue while this popup is open.
-		define.GLOBAL_SM.bShowpopup = true;
-		if (define.GLOBAL_SM.EFF_ON == true)
+		game.define.GLOBAL_SM.bShowpopup = true;
+		if (game.define.GLOBAL_SM.EFF_ON == true)
 			AudioController.Play(SOUND_TYPE.COMMON_EFF3);
-		define.GLOBAL_SM.popup_idx = idx;
+		game.define.GLOBAL_SM.popup_idx = idx;
 		
 		// Only one popup object exists at a time; the previous one is destroyed before the prefab
 		// is loaded.

@@ -1,4 +1,3 @@
-using Facebook.MiniJSON;
 using game.define;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using SM;
 using System.Collections.Generic;
 using game.define;
-using Data.Storage;
 
 public partial class scPopup : MonoBehaviour {
 

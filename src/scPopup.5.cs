@@ -3,7 +3,6 @@
 using System;
 using game.define;
 using UnityEngine;
-using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 #endregion

@@ -7,8 +7,6 @@ using JsonFx.Json;
 using SmoothMoves;
 
 using game.define;
-using c_frame.manager;
-using c_frame.util;
 
 public partial class scPopup : MonoBehaviour {
 	
@@ -366,7 +364,7 @@ public partial class scPopup : MonoBehaviour {
 		{
 			// Real players' portraits load from a URL through a coroutine. Dummy portraits are
 			// material resources loaded by path.
-			StartCoroutine(c_frame.util.c_util.drawUserPicture(go.GetComponentInChildren<UITexture>().material, portraitImageURL, 0));
+			StartCoroutine(c_util.drawUserPicture(go.GetComponentInChildren<UITexture>().material, portraitImageURL, 0));
 		}
 		else
 		{

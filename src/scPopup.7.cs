@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Facebook.MiniJSON;
 using jsonFx = JsonFx.Json;
 using game;
 using game.define;

@@ -8,13 +8,10 @@ using JsonFx.Json;
 
 #if UNITY_IOS
 #elif UNITY_ANDROID
-using p31.AndroidPlugIn.UI;
 #endif
 
-using p31.AndroidAlarm;
 using Facebook.Unity;
 
-using Data.Storage;
 using game.define;
 
 public partial class scPopup : MonoBehaviour

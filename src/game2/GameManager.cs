@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using game.data.mapdata;
-using game.data;
-using game.data.cache;
-using game.data.cache.bundle;
 
 namespace game2
 {

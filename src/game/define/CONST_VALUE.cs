@@ -23,7 +23,10 @@ namespace game.define
             /// </summary>
             Android,
             Amazon,
-            iOS
+            iOS,
+            /// <summary>The Google Play store is the Android default.</summary>
+            Google = Android,
+            GooglePlay = Android
         };
         /// <summary>
         /// As a static readonly field this is fixed once the type is initialised. Targeting another

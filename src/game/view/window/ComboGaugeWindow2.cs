@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using game;
-using game.data;
-using game.data.separate;
-using game.view.effect;
 
 namespace game.view.window
 {
