@@ -219,9 +219,9 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
+            base.DestroyNow();
             foreach (Transform child in tf.children.ToArray()) child.gameObject.DestroyNow();
             foreach (Component c in components.ToArray()) c.DestroyNow();
-            base.DestroyNow();
             tf.SetParent(null, false);
             Engine.Unregister(this);
         }

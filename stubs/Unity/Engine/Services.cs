@@ -170,10 +170,12 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public byte[] EncodeToPNG() { return new byte[0]; }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
     }
+    public enum TextureFormat { RGB24, RGBA32 }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
     public class Material : Object
     {
@@ -250,10 +252,14 @@ namespace UnityEngine
         public int sortingOrder;
     }
     public class MeshRenderer : Renderer { }
+    public class Collider : Component { public bool enabled = true; }
+    public class BoxCollider : Collider { public Vector3 center, size; }
     public class Camera : Behaviour
     {
         public static Camera main { get { return GameObject.Find("Main Camera").GetComponent<Camera>(); } }
         public float orthographicSize = 320f;
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z); }
         public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, p.z); }
     }

@@ -21,6 +21,8 @@ namespace UnityEngine
     {
         internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly WWWForm form;
+        readonly byte[] postData;
+        readonly Dictionary<string, string> postHeaders;
         Task<HttpResponseMessage> task;
         byte[] body;
         string failure;
@@ -29,11 +31,19 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form) { this.url = url; this.form = form; Begin(); }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers) { this.url = url; this.postData = postData; postHeaders = headers; Begin(); }
 
         internal void Begin()
         {
             if (task != null) return;
-            task = form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+            if (postData != null)
+            {
+                ByteArrayContent content = new ByteArrayContent(postData);
+                foreach (KeyValuePair<string, string> h in postHeaders ?? new Dictionary<string, string>())
+                    if (!content.Headers.TryAddWithoutValidation(h.Key, h.Value)) client.DefaultRequestHeaders.TryAddWithoutValidation(h.Key, h.Value);
+                task = client.PostAsync(url, content);
+            }
+            else task = form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form.fields));
         }
 
         public bool isDone
