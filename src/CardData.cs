@@ -2079,7 +2079,7 @@ public class CardData{
 				}
 		}
 	}
-	public void saveremoveable(bool _isremoveable)
+	public void saveremoveable(bool _isremoveable = true)
 	{
 		m_isremoveable = _isremoveable;
 	}
@@ -2191,7 +2191,7 @@ public class CardData{
 	/// Shows a rising score label and adds _score to the game score. int.Parse throws on a
 	/// non-numeric _score. A null _score is only handled on the normal path, where it adds 0.
 	/// </summary>
-	public void scoreTextEffect(string _score ,bool _isremainEffect = false)
+	public void scoreTextEffect(string _score = null ,bool _isremainEffect = false)
 	{
 		int x = this.m_posX;
 		int y = this.m_posY;

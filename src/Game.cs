@@ -1210,7 +1210,7 @@ public class Game : MonoBehaviour {
 		if(m_cardDataArr.Count > 0 ){
 			for (int i =0;i < m_cardDataArr.Count;i++){
 				float z = m_cardData.m_posZ;
-				m_depthManager.removeChild(m_cardData, z);
+				m_depthManager.removeChild(m_cardData, (int)z);
 			}
 			
 			C_jokerCard = null;

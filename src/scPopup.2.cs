@@ -486,7 +486,7 @@ public partial class scPopup : MonoBehaviour
 		
 		if (black_bg == null) //black_bg 참조가 널인경우
 			black_bg = GameObject.Find("black_bg_popup");
-		this.setBlBg(true);
+		setBlBg(true);
 		// Resets the item purchase click flag for each new popup.
 		this.bItemBuyClick = false;
 	}

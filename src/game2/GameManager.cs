@@ -49,7 +49,7 @@ namespace game2
 		/// _isDelete true it also pops that entry. Example: history [3,7], pop returns 7 and leaves
 		/// [3].
 		/// </summary>
-		public int getShuffleCardLastHistory( bool _isDelete )
+		public int getShuffleCardLastHistory( bool _isDelete = true )
 		{
 			int		_returnVal = 0;
 			

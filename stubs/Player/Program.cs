@@ -43,8 +43,26 @@ public static class Player
             foreach (string type in o.Value) go.AddComponent(Game.GetType(type, true));
             made.Add(go);
         }
+        foreach (GameObject go in made)
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Wire(mb, made);
         foreach (GameObject go in made) go.SetActive(true);
         return true;
+    }
+
+    // The scene's serialized references: each [SerializeField] left empty points at the scene's
+    // object of that name (a blank one where it is art), or at the scene's component of that type.
+    static void Wire(MonoBehaviour mb, List<GameObject> scene)
+    {
+        foreach (System.Reflection.FieldInfo f in mb.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+        {
+            if (!f.IsDefined(typeof(SerializeField), false) || f.GetValue(mb) as UnityEngine.Object != null) continue;
+            if (f.FieldType == typeof(GameObject)) f.SetValue(mb, GameObject.Find(f.Name));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType))
+            {
+                Component c = f.FieldType.Assembly != Game ? null : scene.SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(x => f.FieldType.IsInstanceOfType(x)) ?? (Component)UnityEngine.Object.FindObjectOfType(f.FieldType);
+                f.SetValue(mb, c ?? GameObject.Find(f.Name).GetComponent(f.FieldType) ?? GameObject.Find(f.Name).AddComponent(f.FieldType));
+            }
+        }
     }
 
     /// <summary>Loads the first scene and does the publisher SDK's part there.</summary>

@@ -543,7 +543,7 @@ namespace game.define
         /// <summary>
         /// 네트워크 정보
         /// </summary>
-		public static int NETWORK_MAIN = 0, 
+		public const int NETWORK_MAIN = 0, 
 						  NETWORK_LOGIN = 1, 
 						  NETWORK_CLEAR = 2, 
 						  NETWORK_FAIL = 3, 

@@ -56,8 +56,8 @@ namespace UnityEngine
         public static GameObject FindPath(string path, bool makeBlank)
         {
             string[] parts = path.TrimStart('/').Split('/');
-            IEnumerable<GameObject> candidates = live.Where(g => !g.destroyed && g.name == parts[parts.Length - 1]);
-            foreach (GameObject g in candidates)
+            List<GameObject> matches = new List<GameObject>();
+            foreach (GameObject g in live.Where(g => !g.destroyed && g.name == parts[parts.Length - 1]))
             {
                 Transform t = g.transform;
                 bool match = true;
@@ -66,9 +66,10 @@ namespace UnityEngine
                     t = t.parent;
                     match = t != null && t.name == parts[i];
                 }
-                if (match && g.activeInHierarchy) return g;
+                if (match) matches.Add(g);
             }
-            if (!makeBlank || candidates.Any()) return null;
+            GameObject active = matches.FirstOrDefault(g => g.activeInHierarchy);
+            if (active != null || !makeBlank || matches.Count > 0) return active;
             // Nothing made this name: it is scene art, stood in for by a blank object.
             Transform parent = null;
             GameObject made = null;

@@ -31,6 +31,7 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form) { this.url = url; this.form = form; Begin(); }
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) { this.url = url; this.postData = postData; postHeaders = headers; Begin(); }
 
         internal void Begin()

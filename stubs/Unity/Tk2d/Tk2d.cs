@@ -11,6 +11,7 @@ public class tk2dBaseSprite : MonoBehaviour
     public string spriteName { get; private set; } = "";
 
     public void SetSprite(string name) { spriteName = name ?? ""; }
+    public void SetSprite(tk2dSpriteCollectionData collection, string name) { SetSprite(name); }
 }
 
 public class tk2dSprite : tk2dBaseSprite { }
