@@ -20,14 +20,14 @@ public static class Player
         { "LoadingScene", new Dictionary<string, string[]> {
             { "Loading", new[] { "scLoading" } } } },
         { "MainScene", new Dictionary<string, string[]> {
-            { "MainScene", new[] { "scMainScene", "scVersionCheck", "scNewLevelUpdate" } },
-            { "Popup", new[] { "scPopup" } } } },
+            { "Popup", new[] { "scPopup" } },
+            { "MainScene", new[] { "scMainScene", "scNewLevelUpdate", "scVersionCheck" } } } },
         { "LobbyScene", new Dictionary<string, string[]> {
-            { "Lobby", new[] { "scLobby" } },
-            { "Popup", new[] { "scPopup" } } } },
+            { "Popup", new[] { "scPopup" } },
+            { "Lobby", new[] { "scLobby" } } } },
         { "GameScene2", new Dictionary<string, string[]> {
-            { "tk2dCamera", new[] { "Game" } },
-            { "Popup", new[] { "scPopup", "scCheat" } } } },
+            { "Popup", new[] { "scPopup", "scCheat" } },
+            { "tk2dCamera", new[] { "Game" } } } },
     };
 
     static readonly System.Reflection.Assembly Game = typeof(scGoMainScene).Assembly;
@@ -146,6 +146,7 @@ public static class Player
 
     public static IEnumerable<string> Screen()
     {
+        foreach (GameObject go in Engine.ShownPrefabs) yield return "prefab " + Path(go.transform);
         foreach (Component c in UnityEngine.Object.FindObjectsOfType(typeof(Component)).Cast<Component>())
         {
             string shown = Shown(c);

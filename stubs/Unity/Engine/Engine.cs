@@ -82,6 +82,9 @@ namespace UnityEngine
             return made;
         }
 
+        /// <summary>The prefabs instantiated and shown now (popups, effects), for the Player's screen.</summary>
+        public static IEnumerable<GameObject> ShownPrefabs { get { return Live.Where(g => g.prefab && g.activeInHierarchy); } }
+
         public static GameObject CreateBlank(string name) { return new GameObject(name) { blank = true }; }
 
         internal static void QueueDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }

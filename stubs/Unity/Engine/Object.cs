@@ -74,7 +74,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep, blank, self = true, awoken;
+        internal bool keep, blank, prefab, self = true, awoken;
         Transform tf;
 
         public string tag = "Untagged";
@@ -200,7 +200,7 @@ namespace UnityEngine
         internal GameObject CloneTree(Transform parent)
         {
             GameObject copy = new GameObject(name, false);
-            copy.tag = tag; copy.layer = layer; copy.self = self; copy.blank = blank;
+            copy.tag = tag; copy.layer = layer; copy.self = self; copy.blank = blank; copy.prefab = prefab && parent == null;
             copy.transform.SetParent(parent, false);
             copy.transform.localPosition = tf.localPosition;
             copy.transform.localRotation = tf.localRotation;

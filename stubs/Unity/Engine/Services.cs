@@ -209,7 +209,7 @@ namespace UnityEngine
             return blank;
         }
         // A prefab is kept out of the scene; once instantiated it is a blank object.
-        static GameObject Prefab(string name) { return new GameObject(name, false) { blank = true }; }
+        static GameObject Prefab(string name) { return new GameObject(name, false) { blank = true, prefab = true }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
     }
 
