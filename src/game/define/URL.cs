@@ -8,10 +8,15 @@ namespace game.define
 	public class URL : MonoBehaviour
 	{
 		/// <summary>
+		/// The SOLITAIRE_SERVER environment variable (for example "http://127.0.0.1:8787/"), when set,
+		/// replaces the base and the absolute SYNCHRONIZATION address below.
+		/// </summary>
+		static readonly string SERVER_SETTING = System.Environment.GetEnvironmentVariable("SOLITAIRE_SERVER");
+		/// <summary>
 		/// The endpoints below are joined to this base when the class starts up, so changing
 		/// APP_BASE at runtime later does not update them.
 		/// </summary>
-		public static string APP_BASE = "https://api.example/solitaire_new/";
+		public static string APP_BASE = SERVER_SETTING ?? "https://api.example/solitaire_new/";
 		public static string APP_URL = "https://apps.example/card-app";
 		public static string GAME_START = string.Concat(APP_BASE, "m_xml_game_start.php");
 		public static string GAME_END = string.Concat(APP_BASE, "m_xml_game_end.php");
@@ -58,8 +63,9 @@ namespace game.define
 		public static string JOIN_NF = string.Concat(APP_BASE, ".php");
 		public static string SYNCHRONIZATION_NF = string.Concat(APP_BASE, ".php");
 		/// <summary>
-		/// This absolute address does not use APP_BASE, so changing the base leaves it unchanged.
+		/// Without the SOLITAIRE_SERVER setting this absolute address does not use APP_BASE, so
+		/// changing the base leaves it unchanged.
 		/// </summary>
-		public static string SYNCHRONIZATION = "https://dev.example/solitaire/m_game_sync.php";
+		public static string SYNCHRONIZATION = SERVER_SETTING == null ? "https://dev.example/solitaire/m_game_sync.php" : string.Concat(APP_BASE, "m_game_sync.php");
 	}
 }
