@@ -69,6 +69,7 @@ public static class Player
     public static void Start()
     {
         Engine.SceneBuilder = BuildScene;
+        Engine.InitializeOnLoad(Game);
         Engine.LoadNow(FirstScene, false);
         Engine.Step();
         scGoMainScene go = GameObject.Find("GoMainScene").GetComponent<scGoMainScene>();
@@ -102,6 +103,7 @@ public static class Player
             case "key": Input.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); break;
             case "click": Click(a[1], a[2], a.Length > 3 ? a[3] : a[2]); Frames(1); break;
             case "screen": Screenshot(output); break;
+            case "bugreport": BugReport(output); break;
             case "quit": Engine.QuitRequested = true; break;
             default: output.WriteLine("unknown command: " + line); break;
         }
@@ -133,6 +135,16 @@ public static class Player
         GameObject from = GameObject.Find(button);
         from.tag = button;
         to.SendMessage(method, from, SendMessageOptions.RequireReceiver);
+    }
+
+    /// <summary>SRDebugger's bug report sheet: it captures a screenshot at the end of the frame.</summary>
+    static void BugReport(TextWriter output)
+    {
+        GameObject sheet = new GameObject("SRDebugger BugReport");
+        sheet.AddComponent<MonoBehaviour>().StartCoroutine(SRDebugger.Internal.BugReportScreenshotUtil.ScreenshotCaptureCo());
+        Frames(1);
+        UnityEngine.Object.Destroy(sheet);
+        output.WriteLine("[bugreport] screenshot " + SRDebugger.Internal.BugReportScreenshotUtil.ScreenshotData?.Length + " bytes");
     }
 
     /// <summary>Prints what is shown: each active label's text and each sprite's name.</summary>

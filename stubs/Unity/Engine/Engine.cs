@@ -105,6 +105,13 @@ namespace UnityEngine
             });
         }
 
+        /// <summary>Calls the [RuntimeInitializeOnLoadMethod] static methods of an assembly, as Unity does at load.</summary>
+        public static void InitializeOnLoad(Assembly assembly)
+        {
+            foreach (MethodInfo m in assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+                if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) m.Invoke(null, null);
+        }
+
         /// <summary>Loads a scene at once (the Player's start).</summary>
         public static void LoadNow(string scene, bool additive)
         {

@@ -13,6 +13,7 @@ namespace SRDebugger
 
     public static class SRDebug
     {
-        public static void Init() { Debug.Log("[SRDebugger] Init"); }
+        public static bool IsInitialized { get; private set; }
+        public static void Init() { IsInitialized = true; Debug.Log("[SRDebugger] Init"); }
     }
 }
