@@ -33,6 +33,7 @@ public class c_data {
     public static void saveOptionData() {
         EncryptedPlayerPrefs.SetInt("BG_ON", (GLOBAL_SM.BG_ON==true) ?1:0 );
         EncryptedPlayerPrefs.SetInt("EFF_ON", (GLOBAL_SM.EFF_ON==true) ?1:0 );
+        EncryptedPlayerPrefs.SetInt("NOTI_OFF", (GLOBAL_SM.NOTI_ON==true) ?0:1 );
     }
 
     // Option 데이터 로드
@@ -52,6 +53,8 @@ public class c_data {
             GLOBAL_SM.BG_ON =  (EncryptedPlayerPrefs.GetInt("BG_ON")==1) ?true:false ; // 배경 꺼짐 켜짐
             GLOBAL_SM.EFF_ON =  (EncryptedPlayerPrefs.GetInt("EFF_ON")==1) ?true:false ; // 이팩트 꺼짐 켜짐
         }
+        // The notification switch is kept as "off", so a save made before it was kept reads as on.
+        GLOBAL_SM.NOTI_ON = (EncryptedPlayerPrefs.GetInt("NOTI_OFF")==1) ?false:true ;
 
     }
     
@@ -631,6 +634,9 @@ public class c_data {
     }
 
     public static void loadMaxLevel(){
+        // Until a level update has been saved, CONST_VALUE's own counts stand (0 stages would
+        // leave the lobby map with no level to point at).
+        if (EncryptedPlayerPrefs.GetInt("MAX_STAGE") == 0) return;
         CONST_VALUE.MAX_STAGE = EncryptedPlayerPrefs.GetInt("MAX_STAGE");
         CONST_VALUE.MAX_LEVEL_ZONE = EncryptedPlayerPrefs.GetInt("MAX_LEVEL_ZONE");
     }

@@ -214,6 +214,9 @@ public static class c_util {
         GameObject go = SpawnOnMap("Prefabs/Lobby/stage/lobby_stage_" + string.Format("{0:D2}", idx % CONST_VALUE.MapStageRepeat + 1),
                                    "Map_Skin", new Vector3(0f, 640f * idx + scrollY, 0f));
         go.name = "lobby_stage" + idx;
+        // Its nine level balls, "level<N>" labelled N (the text scLobby.clickLevelBall reads).
+        for (int j = 1; j <= 9; j++)
+            go.transform.Find("level" + (idx * 10 + j)).GetComponent<UILabel>().text = (idx * 10 + j).ToString();
         return go;
     }
 
@@ -271,12 +274,12 @@ public static class c_util {
         Grow(popup, () => { GLOBAL_SM.bPopupAniStart = false; });
     }
 
-    // Shrinks a lobby popup away and hides it.
+    // Shrinks a lobby popup away and hides it; then no popup is shown (the queue goes on).
     public static void popupCloseAniStart(GameObject popup, bool ani) {
         if (popup == null) return;
         if (!ani) { popup.SetActive(false); return; }
         GLOBAL_SM.bPopupAniStart = true;
-        Shrink(popup, () => { GLOBAL_SM.bPopupAniStart = false; });
+        Shrink(popup, () => { GLOBAL_SM.bPopupAniStart = false; GLOBAL_SM.bShowpopup = false; });
     }
 
     // Shows an in-game popup; Game closes it after a while (bShowIngamepopup).
@@ -287,12 +290,14 @@ public static class c_util {
         if (ani) Grow(popup, null);
     }
 
-    // Hides an in-game popup; the board takes taps again.
+    // Hides an in-game popup and removes it (MessageWindow.isPopupOpen looks for a live one);
+    // the board takes taps again. A popup that ends the level (Game.m_PopupCode set) then
+    // finishes the exit (Game.TestQuitEnd).
     public static void InGamepopupCloseAniStart(GameObject popup, bool ani) {
         Game.b_SlidePopup = false;
         if (popup == null) return;
         if (!ani) { popup.SetActive(false); return; }
-        Shrink(popup, null);
+        Shrink(popup, () => { UnityEngine.Object.Destroy(popup); if (Game.m_PopupCode != -1) Game.TestQuitEnd(); });
     }
 
     private static void Grow(GameObject popup, TweenDelegate.TweenCallback done) {

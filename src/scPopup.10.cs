@@ -235,12 +235,13 @@ public partial class scPopup : MonoBehaviour {
 			if( valentine_reward_check.activeSelf )
 			{
 				// If checked, the Valentine popup is deferred by seven days from now. Otherwise
-				// only the event time is stamped. Either way the state is saved before closing.
+				// its time is set to now, so it may show again. Either way the state is saved
+				// before closing.
 				game.define.GLOBAL_SM.m_valentineTime = System.DateTime.Now.AddDays(7);
 			}
 			else
 			{
-				game.define.GLOBAL_SM.m_eventTime = System.DateTime.Now;
+				game.define.GLOBAL_SM.m_valentineTime = System.DateTime.Now;
 			}
 			
 			c_data.saveValentineEvent();

@@ -275,8 +275,8 @@ public partial class scPopup : MonoBehaviour {
 			if(game.define.GLOBAL_SM.EFF_ON == true){
 				AudioController.Play(SOUND_TYPE.INGAME_EFF25);
 			}
-			// Item 5 (bomb) keeps the popup-click flag. Its continue flow resets that flag on its
-			// own path.
+			// Item 5 (bomb) keeps the popup-click flag: online the reply clears it (setLoading),
+			// a guest's bomb case below clears it once the bomb is recovered.
 			if(_type2 != 5){
 				Game.b_PopupClick = false;
 			}
@@ -373,6 +373,7 @@ public partial class scPopup : MonoBehaviour {
 				Game.b_ClockState = false;
 				Game.b_buybomb = false;
 				Game.bBombBuy = false;
+				Game.b_PopupClick = false;
 			}
 			
 			Game.C_gameData.m_FailCode = -1;

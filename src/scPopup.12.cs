@@ -524,7 +524,6 @@ public partial class scPopup : MonoBehaviour
 				flag = true;
 				this.bshowSuggestion = true;
 				GLOBAL_SM.popupSequence.Add(GAME_STATE.POPUP_SUGGESTION01);
-				return;
 			}
 		}
 		this.ClosePopup();

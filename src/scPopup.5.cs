@@ -523,13 +523,13 @@ public partial class scPopup : MonoBehaviour
                     }
                     if (ingame_tutoable5 == null)
                     {
-                        // The sub-steps of page help_04 are found again each time it is entered;
-                        // only the first sub-step starts visible and the step counters restart at
-                        // 0.
+                        // The sub-steps of page help_04 are found again each time it is entered,
+                        // under the page (a sub-step hidden before is not found by name); only the
+                        // first sub-step starts visible and the step counters restart at 0.
                         ingame_tutoable5 = new GameObject[3];
-                        ingame_tutoable5[0] = GameObject.Find("help_04/01");
-                        ingame_tutoable5[1] = GameObject.Find("help_04/02");
-                        ingame_tutoable5[2] = GameObject.Find("help_04/03");
+                        ingame_tutoable5[0] = Tutorial_help[3].transform.Find("01").gameObject;
+                        ingame_tutoable5[1] = Tutorial_help[3].transform.Find("02").gameObject;
+                        ingame_tutoable5[2] = Tutorial_help[3].transform.Find("03").gameObject;
                         ingame_tutoable5[1].SetActive(false);
                         ingame_tutoable5[2].SetActive(false);
                     }
@@ -553,8 +553,8 @@ public partial class scPopup : MonoBehaviour
                     if (ingame_tutoable4 == null)
                     {
                         ingame_tutoable4 = new GameObject[2];
-                        ingame_tutoable4[0] = GameObject.Find("help_03/01");
-                        ingame_tutoable4[1] = GameObject.Find("help_03/02");
+                        ingame_tutoable4[0] = Tutorial_help[2].transform.Find("01").gameObject;
+                        ingame_tutoable4[1] = Tutorial_help[2].transform.Find("02").gameObject;
                         ingame_tutoable4[1].SetActive(false);
                     }
                     tuto_idx = 0;
@@ -641,8 +641,8 @@ public partial class scPopup : MonoBehaviour
                     if (ingame_tutoable4 == null)
                     {
                         ingame_tutoable4 = new GameObject[2];
-                        ingame_tutoable4[0] = GameObject.Find("help_03/01");
-                        ingame_tutoable4[1] = GameObject.Find("help_03/02");
+                        ingame_tutoable4[0] = Tutorial_help[2].transform.Find("01").gameObject;
+                        ingame_tutoable4[1] = Tutorial_help[2].transform.Find("02").gameObject;
                         ingame_tutoable4[1].SetActive(false);
                     }
                     tuto_idx = 0;
@@ -664,9 +664,9 @@ public partial class scPopup : MonoBehaviour
                     if (ingame_tutoable5 == null)
                     {
                         ingame_tutoable5 = new GameObject[3];
-                        ingame_tutoable5[0] = GameObject.Find("help_04/01");
-                        ingame_tutoable5[1] = GameObject.Find("help_04/02");
-                        ingame_tutoable5[2] = GameObject.Find("help_04/03");
+                        ingame_tutoable5[0] = Tutorial_help[3].transform.Find("01").gameObject;
+                        ingame_tutoable5[1] = Tutorial_help[3].transform.Find("02").gameObject;
+                        ingame_tutoable5[2] = Tutorial_help[3].transform.Find("03").gameObject;
                         ingame_tutoable5[1].SetActive(false);
                         ingame_tutoable5[2].SetActive(false);
                     }

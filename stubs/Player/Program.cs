@@ -22,9 +22,11 @@ public static class Player
         { "MainScene", new Dictionary<string, string[]> {
             { "Popup", new[] { "scPopup" } },
             { "MainScene", new[] { "scMainScene", "scNewLevelUpdate", "scVersionCheck" } } } },
+        // The lobby starts before its popup layer: scPopup.Start reads the state scLobby.Start has
+        // set (a title entry would otherwise leave the loading overlay up); Draw*popup guard for it.
         { "LobbyScene", new Dictionary<string, string[]> {
-            { "Popup", new[] { "scPopup" } },
-            { "Lobby", new[] { "scLobby" } } } },
+            { "Lobby", new[] { "scLobby" } },
+            { "Popup", new[] { "scPopup" } } } },
         { "GameScene2", new Dictionary<string, string[]> {
             { "Popup", new[] { "scPopup", "scCheat" } },
             { "tk2dCamera", new[] { "Game" } } } },
@@ -102,6 +104,8 @@ public static class Player
                 break;
             case "key": Input.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); break;
             case "click": Click(a[1], a[2], a.Length > 3 ? a[3] : a[2]); Frames(1); break;
+            case "pause": Engine.SendToAll("OnApplicationPause", true); break;
+            case "resume": Engine.SendToAll("OnApplicationPause", false); Frames(1); break;
             case "screen": Screenshot(output); break;
             case "bugreport": BugReport(output); break;
             case "quit": Engine.QuitRequested = true; break;
@@ -133,6 +137,8 @@ public static class Player
     {
         GameObject to = GameObject.Find(target);
         GameObject from = GameObject.Find(button);
+        // A hidden object cannot be clicked (Find sees only active objects).
+        if (to == null || from == null) { Debug.LogError("click: " + (to == null ? target : button) + " is not shown"); return; }
         from.tag = button;
         to.SendMessage(method, from, SendMessageOptions.RequireReceiver);
     }
@@ -147,7 +153,7 @@ public static class Player
         output.WriteLine("[bugreport] screenshot " + SRDebugger.Internal.BugReportScreenshotUtil.ScreenshotData?.Length + " bytes");
     }
 
-    /// <summary>Prints what is shown: each active label's text and each sprite's name.</summary>
+    /// <summary>Prints what is shown: each active label's text, each sprite's name and each texture's material.</summary>
     public static void Screenshot(TextWriter output)
     {
         output.WriteLine("--- screen (" + Engine.LoadedScene + ") ---");
@@ -168,11 +174,11 @@ public static class Player
 
     static string Shown(Component c)
     {
-        string member = c.GetType().Name == "UILabel" ? "text" : c.GetType().Name == "UISprite" ? "spriteName" : c is tk2dBaseSprite ? "spriteName" : null;
+        string member = c.GetType().Name == "UILabel" ? "text" : c.GetType().Name == "UISprite" ? "spriteName" : c is tk2dBaseSprite ? "spriteName" : c is UITexture ? "material" : null;
         if (member == null || (c is Behaviour b && !b.enabled)) return null;
         Type t = c.GetType();
         object v = t.GetProperty(member)?.GetValue(c) ?? t.GetField(member)?.GetValue(c);
-        return v?.ToString();
+        return v is UnityEngine.Object o ? o.name : v?.ToString();
     }
 
     static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }

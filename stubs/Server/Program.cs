@@ -52,6 +52,8 @@ namespace SolitaireServer
         public string OptionXml { get; private set; }
         public string BaseUrl { get; private set; }
         public Player Player = new Player();
+        /// <summary>Every request answered, in order (the tests read which scripts were called).</summary>
+        public readonly System.Collections.Concurrent.ConcurrentQueue<Request> Requests = new System.Collections.Concurrent.ConcurrentQueue<Request>();
 
         public Server(string optionXml)
         {
@@ -106,6 +108,7 @@ namespace SolitaireServer
                 if ((c.Request.ContentType ?? "").Contains("json")) ReadJsonFields(r);
                 else ReadFields(r, r.Body);
                 body = Answer(r, ref type);
+                Requests.Enqueue(r);
                 if (body == null) { status = 404; body = Encoding.UTF8.GetBytes("no such script: " + r.Script); type = "text/plain"; }
             }
             catch (Exception e)

@@ -21,6 +21,8 @@ namespace UnityEngine
         /// <summary>Tween engines (HOTween) step here each frame, after coroutines.</summary>
         public static event Action Tweens;
         public static string LoadedScene = "";
+        // A counter of hides and prefab instantiations (see FindPath).
+        internal static int Seq, PrefabShownAt;
         public static bool QuitRequested;
 
         internal static IEnumerable<GameObject> Live { get { return live.Where(g => !g.destroyed).ToArray(); } }
@@ -69,7 +71,9 @@ namespace UnityEngine
                 if (match) matches.Add(g);
             }
             GameObject active = matches.FirstOrDefault(g => g.activeInHierarchy);
-            if (active != null || !makeBlank || matches.Count > 0) return active;
+            // A blank hidden before the newest prefab (popup) was made stands for a child of an
+            // earlier copy of that prefab: the new copy has its own, shown, so a fresh blank is made.
+            if (active != null || !makeBlank || matches.Any(g => !g.blank || g.hiddenAt > PrefabShownAt)) return active;
             // Nothing made this name: it is scene art, stood in for by a blank object.
             Transform parent = null;
             GameObject made = null;
@@ -160,6 +164,13 @@ namespace UnityEngine
             }
             RunLoads();
             Input.EndFrame();
+        }
+
+        /// <summary>Sends an application message (OnApplicationPause ...) to every active behaviour that defines it, as Unity does.</summary>
+        public static void SendToAll(string message, object arg)
+        {
+            foreach (MonoBehaviour mb in Behaviours().ToArray())
+                if (FindMethod(mb.GetType(), message) != null) mb.Invoke(message, arg);
         }
 
         static IEnumerable<MonoBehaviour> Behaviours()

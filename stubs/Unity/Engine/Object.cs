@@ -22,7 +22,8 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
 
-        static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        // As in Unity, a component made with `new` (on no GameObject) compares equal to null.
+        static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed || (o is Component c && c.gameObject == null); }
         public static bool operator ==(Object a, Object b)
         {
             if (Dead(a) || Dead(b)) return Dead(a) && Dead(b);
@@ -57,6 +58,7 @@ namespace UnityEngine
             copy.name = go.name + "(Clone)";
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            if (copy.prefab) Engine.PrefabShownAt = ++Engine.Seq;
             copy.AwakeTree();
             if (original is Component c) return copy.GetComponent(c.GetType());
             return copy;
@@ -75,6 +77,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool keep, blank, prefab, self = true, awoken;
+        internal int hiddenAt;     // Engine.Seq when last hidden
         Transform tf;
 
         public string tag = "Untagged";
@@ -102,6 +105,7 @@ namespace UnityEngine
         {
             bool was = activeInHierarchy;
             self = value;
+            if (!value) hiddenAt = ++Engine.Seq;
             if (!was && activeInHierarchy) AwakeTree();
             // Unity stops the coroutines of an object that goes inactive.
             if (was && !activeInHierarchy)

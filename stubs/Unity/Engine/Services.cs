@@ -83,6 +83,7 @@ namespace UnityEngine
     /// <summary>The folders the stand-in reads its settings from.</summary>
     public static class Settings
     {
+        static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string here = "") { return Path.GetDirectoryName(here) ?? ""; }
         public static string DataFolder
         {
             get
@@ -99,8 +100,10 @@ namespace UnityEngine
             {
                 string dir = Environment.GetEnvironmentVariable("SOLITAIRE_RESOURCES");
                 if (!string.IsNullOrEmpty(dir)) return dir;
-                for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-                    if (Directory.Exists(Path.Combine(d.FullName, "src", "Resources"))) return Path.Combine(d.FullName, "src", "Resources");
+                // Upward from the program, the working folder, then this source file (an --artifacts-path build).
+                foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() })
+                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                        if (Directory.Exists(Path.Combine(d.FullName, "src", "Resources"))) return Path.Combine(d.FullName, "src", "Resources");
                 return "Resources";
             }
         }
