@@ -775,9 +775,10 @@ public class Game : MonoBehaviour {
 				PLAY_DATA = game.define.GLOBAL_SM.strMapData;
 			}
 			
-			// The login state decides the final map string. When logged in, strMapData is used;
-			// otherwise the level table's map_data is used, replacing the value picked above.
-			if (game.define.GLOBAL_SM.bLogin) {
+			// The login state decides the final map string. When logged in and online, strMapData
+			// (GAME_START's map) is used; otherwise (a guest, or a start queued offline with no
+			// reply) the level table's map_data is used, replacing the value picked above.
+			if (game.define.GLOBAL_SM.bLogin && game.define.GLOBAL_SM.bNetConn) {
 				PLAY_DATA = game.define.GLOBAL_SM.strMapData;
 			} else {
 				PLAY_DATA = c_xmlLoad.gameInfoObj[game.define.GLOBAL_SM.select_level - 1]["map_data"];

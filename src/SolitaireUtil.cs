@@ -1675,7 +1675,7 @@ public class SolitaireUtil
 
     /// <summary>
     /// Advances the turn-based obstacles by one turn; it does nothing once a fail code is set. bo
-    /// makes carpet cards count up by 1 (true) or down by 1 (false).
+    /// makes carpet cards count down by 1 (true: a move) or back up by 1 (false: a draw).
     /// </summary>
     public static void turnCountAction(int _turnCount, bool bo)
     {

@@ -332,7 +332,16 @@ public static class c_util {
         switch (request.State) {
             case HTTPRequestStates.Finished:
                 if (request.Response == null) return HTTPS_NO_RESPONSE;
-                if (request.Response.IsSuccess) return HTTPS_OK;
+                if (request.Response.IsSuccess) {
+                    // The first answer after a lost connection: online again, the games queued
+                    // meanwhile (c_synchronize.AddSynch) go to SYNCHRONIZATION.
+                    if (!GLOBAL_SM.bNetConn) {
+                        GLOBAL_SM.bNetConn = true;
+                        GameObject.Find("c_net").SendMessage("MakeJsonToSync");
+                        if (GLOBAL_SM.syc_str != null) GameObject.Find("c_net").SendMessage("Sync_Post");
+                    }
+                    return HTTPS_OK;
+                }
                 N_LOG("https status " + request.Response.StatusCode + " " + request.Uri);
                 return request.Response.StatusCode;
             case HTTPRequestStates.Error:
@@ -350,9 +359,11 @@ public static class c_util {
     }
 
     // The request failed: the open connection is dropped and scPopup shows the connection-lost
-    // popup on its next frame (retry resends by GLOBAL_SM.retry_type).
+    // popup on its next frame (retry resends by GLOBAL_SM.retry_type). Until a request is answered
+    // again, level starts and results are queued for the offline sync (GLOBAL_SM.bNetConn).
     public static void connectionLost() {
         N_LOG("connectionLost retry_type=" + GLOBAL_SM.retry_type);
+        GLOBAL_SM.bNetConn = false;
         GLOBAL_SM.bConnect = false;
         GLOBAL_SM.bConnectInit = false;
         GLOBAL_SM.bNoLoading = false;

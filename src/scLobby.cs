@@ -472,8 +472,8 @@ public class scLobby : MonoBehaviour {
 				GLOBAL_SM.max_level ++;
 				
 				// Logged-in players take the value the server sent (max_end_level) instead of the
-				// local increment.
-				if(GLOBAL_SM.bLogin) {	// ∑Œ±A?I?·E?ª ? Weø? ∏win ∑? ∞Ёe
+				// local increment; a result queued offline had no reply and keeps the increment.
+				if(GLOBAL_SM.bLogin && GLOBAL_SM.bNetConn) {	// ∑Œ±A?I?·E?ª ? Weø? ∏win ∑? ∞Ёe
 					GLOBAL_SM.max_level = GLOBAL_SM.max_end_level;
 				} 
 				

@@ -718,8 +718,16 @@ public partial class scPopup : MonoBehaviour {
 		else if (m_tag.ToString().Contains("coincard_share")) {
 			ClosePopup ();
 			
+			// A signed-in player's share is posted as an Open Graph story (OPENGRANPH).
 			if( game.define.GLOBAL_SM.bLogin )
 			{
+				Dictionary<string, string> dataDic = new Dictionary<string, string>();
+				dataDic.Add("access_token", c_FaceBook.s_userAccessToken);
+				if( game.define.GLOBAL_SM.NETWORK_KEY_OR != null )
+					dataDic.Add ("signed_key", game.define.GLOBAL_SM.NETWORK_KEY_OR);
+				dataDic.Add("device", "android");
+				dataDic.Add("userversion", game.define.VERSION_CONTROL.APP_VERSION_ANDROID.ToString() );
+				OpenGraphObj(dataDic);
 			}
 		}
 	}

@@ -36,9 +36,12 @@ public class LobbyPopupTests : IDisposable
         GLOBAL_SM.levelzone_tbox_opned = null;
         GLOBAL_SM.blifeTimeChk = false;
         GLOBAL_SM.bSnd_load = false;        // so c_net (c_synchronize) is kept again
+        GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;    // as at a start: no level result to post
+        GLOBAL_SM.bLogin = GLOBAL_SM.isParsingEnd = false;
         Player.Start();
         Player.Frames(150);
         Click(online ? "MainScene onLoginBtnClick btn_facebooklogin" : "MainScene onPlayBtnClick btn_guest", 300);
+        Assert.Equal(online, GLOBAL_SM.bLogin);
         Assert.Equal("LobbyScene", Engine.LoadedScene);
         if (closeEntryPopups) CloseAll();
     }
