@@ -5,117 +5,225 @@ using Facebook.Unity;
 using game.define;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// Online play through the sign-in stand-in and the in-process server stand-in: login from the
+/// title (J3) and from the lobby (J8), logout (J9), a level started (J12/J22), an item used (J27)
+/// and its result posted (J7) online, the offline sync (J32) and the Open Graph share (J33).
+/// </summary>
 [Collection("engine")]
 public class OnlineTests : IDisposable
 {
-    readonly ITestOutputHelper log;
-    public OnlineTests(ITestOutputHelper log) { this.log = log; }
-    public void Dispose() { Board.Leave(); }
+    public void Dispose() { Board.Leave(); GLOBAL_SM.bNetConn = true; }
 
     static void Run(params string[] lines) { foreach (string l in lines) Player.Run(l, TextWriter.Null); }
     static string Screen() { return string.Join("\n", Player.Screen()); }
+    static SolitaireServer.Request Sent(string script) { return Harness.Server.Requests.LastOrDefault(r => r.Script == script); }
 
-    static void Online(int level = 1)
+    /// <summary>A new run at the title, signed out; the server's player is new, at the given level.</summary>
+    static void Title(int level = 1, bool fresh = true)
     {
         Board.Leave();
-        Harness.Fresh();
+        if (fresh) Harness.Fresh();
+        else { Engine.Reset(); PlayerPrefs.Reload(); }
         FB.Reset();
+        c_FaceBook.Logout();
         Harness.Server.Player = new SolitaireServer.Player { Level = level };
         while (Harness.Server.Requests.TryDequeue(out _)) { }
-        GLOBAL_SM.bIntroIdx = 5;
+        GLOBAL_SM.bIntroIdx = 5;                        // level 1's intro (J20) skipped
         GLOBAL_SM.bSuggestion_cnt1 = GLOBAL_SM.bSuggestion_cnt2 = 0;
-        GLOBAL_SM.blifeTimeChk = false;
-        GLOBAL_SM.bSnd_load = false;
         GLOBAL_SM.bVersionCheck = true;
         GLOBAL_SM.nVersionChekCount = 0;
-        GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;
-        GLOBAL_SM.bLogin = GLOBAL_SM.isParsingEnd = false;
+        GLOBAL_SM.blifeTimeChk = GLOBAL_SM.bSnd_load = false;
+        GLOBAL_SM.isParsingEnd = false;
         GLOBAL_SM.bNetConn = true;
+        GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;
         Player.Start();
-        Run("wait 5", "click MainScene onLoginBtnClick btn_facebooklogin", "wait 10");
+        Run("wait 5");
+    }
+
+    static void CloseAll()
+    {
         for (int i = 0; i < 20 && (GLOBAL_SM.bShowpopup || GLOBAL_SM.popupSequence.Count > 0); i++) Run("click Popup ClosePopup", "wait 1");
     }
 
-    [Fact]
-    public void Explore()
+    /// <summary>Signed in from the title, in the lobby with its entry popups closed.</summary>
+    static void Online(int level = 1)
     {
-        TextWriter console = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
-        try
-        {
-            Online();
-            w.WriteLine(Screen());
-            Harness.StopServer();
-            try
-            {
-                Run("click Lobby clickRankCoin t_1", "wait 1");
-                w.WriteLine(Screen());
-                Run("key Escape", "wait 1");
-                w.WriteLine("bNetConn=" + GLOBAL_SM.bNetConn + " popup=" + GLOBAL_SM.bShowpopup);
-                Run("click Lobby clickLevelBall level1", "wait 1");
-                w.WriteLine(Screen());
-                Run("click Popup gotoGame btn_play", "wait 6");
-                w.WriteLine(Screen());
-                Run("click Popup TouchCheat", "wait 10");
-                w.WriteLine(Screen());
-            }
-            finally { Harness.StartServer(); }
-            w.WriteLine("AFTER");
-            Run("click Popup ClosePopup", "wait 4", "click Popup ClosePopup", "wait 1");
-            w.WriteLine("popup " + GLOBAL_SM.bShowpopup + " " + GLOBAL_SM.popupSequence.Count);
-            Run("click Lobby clickRankCoin t_1", "wait 2");
-            w.WriteLine(Screen());
-            w.WriteLine(string.Join("\n", Harness.Server.Requests.Select(r => r.Script + " " + r.Body)));
-        }
-        finally { Console.SetOut(console); File.WriteAllText("/tmp/online/explore.txt", w.ToString()); }
+        Title(level);
+        Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 6");
+        CloseAll();
+        Assert.True(GLOBAL_SM.bLogin);
     }
 
     [Fact]
-    public void Explore2()
+    public void J3_LoginFromTheTitleLoadsTheServersProfileIntoTheLobby()
     {
-        TextWriter console = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
+        Title();
+        Harness.Server.Player.Coin = 4321;
+        Harness.Server.Player.Jewel = 77;
+        Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 6");
+        Assert.Equal("TEST_ACCESS_TOKEN", Sent("m_xml_gameinfo.php")["access_token"]);
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.True(GLOBAL_SM.bLogin);
+        Assert.Equal("1001", GLOBAL_SM.myUID);
+        string s = Screen();
+        Assert.Contains("UILabel label_coin: 4,321", s);
+        Assert.Contains("UILabel JewelDisplay: 77", s);
+        Assert.Equal(3, s.Split('\n').Count(l => l == "prefab RankGrid/robby_frd_list_cell"));   // the player and two friends
+        Assert.Contains("UILabel label_message: 2", s);
+        Assert.Contains("prefab Popup/09_messagecenter", s);
+    }
+
+    [Fact]
+    public void J12_J22_ALevelStartedOnlineIsBuiltFromGameStartsMapAndPaysTheServersPrice()
+    {
+        // The server's level table is a copy, changed after the login: GAME_START's level 1 then
+        // opens with a 12 where the level table the client holds has a 5.
+        string option = Path.Combine(Path.GetTempPath(), "option-" + Guid.NewGuid().ToString("N") + ".xml");
+        File.Copy(SolitaireServer.Server.FindOptionXml(), option);
+        Harness.StopServer();
+        Harness.Server = new SolitaireServer.Server(option);
+        Harness.Server.Start(Harness.Port);
         try
         {
-            Online(28);
-            w.WriteLine("LOBBY " + GLOBAL_SM.max_level + " coin " + GLOBAL_SM.coinCnt);
+            Online(5);
+            File.WriteAllText(option, File.ReadAllText(option).Replace("level=\"1\" map_data=\"1^3^3^5^", "level=\"1\" map_data=\"1^3^3^12^"));
             Board.Ball(1);
+            Run("click Popup LevelClick level_item0");      // a booster (2000 coins)
             Board.Go();
-            w.WriteLine("SESSION " + GLOBAL_SM.session_key + " items " + string.Join(",", SHOP.INGAME_ITEM_COUNT));
-            Board.Use("item_hammer", 0);
-            w.WriteLine("HAMMER gone=" + Board.Gone(0) + " items " + string.Join(",", SHOP.INGAME_ITEM_COUNT) + " server " + string.Join(",", Harness.Server.Player.Items.Select(kv => kv.Key + ":" + kv.Value)));
-            Run("click Popup TouchCheat", "wait 10");
-            w.WriteLine("END " + Engine.LoadedScene + " coin " + GLOBAL_SM.coinCnt + " jewel " + Board.Jewels + " star " + GLOBAL_SM.myInfo.star + " max " + GLOBAL_SM.max_level + " reward " + GLOBAL_SM.rewardCnt);
-            w.WriteLine(Screen());
-            w.WriteLine(string.Join("\n", Harness.Server.Requests.Select(r => r.Script)));
+            SolitaireServer.Request start = Sent("m_xml_game_start.php");
+            Assert.Equal("1", start["gid"]);
+            Assert.Equal("1", start["special_ball_1"]);
+            Assert.Equal(12, Board.Card(0).m_value);
+            Assert.Equal(18, Game.m_card.Count);
+            Assert.Equal("session-1", GLOBAL_SM.session_key);
+            Assert.Equal(5000 - 2000, GLOBAL_SM.coinCnt);
+            Assert.Equal(4, GLOBAL_SM.lifeCnt);
+            Assert.Equal(4, Harness.Server.Player.Life);
         }
-        finally { Console.SetOut(console); File.WriteAllText("/tmp/online/explore2.txt", w.ToString()); }
+        finally { Harness.StopServer(); Harness.StartServer(); File.Delete(option); }
     }
 
     [Fact]
-    public void Explore3()
+    public void J27_AnItemUsedOnlineIsCountedByTheServer()
     {
-        TextWriter console = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
+        Online(28);
+        Board.Ball(1);
+        Board.Go();
+        Harness.Server.Player.Items[5] = 7;             // the server's count, not the 3 the level began with
+        Board.Use("item_hammer", 0);
+        Assert.True(Board.Gone(0));
+        Assert.Equal("5", Sent("m_xml_use_item.php")["target_id"]);
+        Assert.Equal(6, Harness.Server.Player.Items[5]);
+        Assert.Equal(6, SHOP.INGAME_ITEM_COUNT[SHOP.HAMMER]);
+    }
+
+    [Fact]
+    public void J7_AResultPostedOnlineTakesJewelsCoinsStarsAndRankFromTheReply()
+    {
+        Online();
+        Board.Ball(1);
+        Board.Go();
+        Harness.Server.Player.Jewel = 77;               // spent elsewhere meanwhile
+        Run("click Popup TouchCheat", "wait 10");
+        SolitaireServer.Request end = Sent("m_xml_game_end.php");
+        Assert.Equal("success", end["result"]);
+        Assert.Equal("session-1", end["session_key"]);
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.Equal(GAME_STATE.POPUP_CLEARPOPUP, GLOBAL_SM.popup_idx);
+        Assert.Equal(77, Board.Jewels);
+        Assert.Equal(5000 + 200, GLOBAL_SM.coinCnt);    // three new stars
+        Assert.Equal(200, GLOBAL_SM.rewardCnt);
+        Assert.Equal(3, GLOBAL_SM.myInfo.star);
+        Assert.Equal(2, GLOBAL_SM.max_level);
+        Assert.Equal(GLOBAL_SM.myUID, c_xmlLoad.rankInfoObj[0][0]["uid"]);   // first on level 1, above the friends
+        Assert.Equal(end["score"], c_xmlLoad.rankInfoObj[0][0]["best_score"]);
+        Assert.Contains("UILabel label_coin: 5,200", Screen());
+    }
+
+    [Fact]
+    public void J8_AGuestLogsInFromTheLevelsResultIntoTheServersLobby()
+    {
+        Title();
+        Run("click MainScene onPlayBtnClick btn_guest", "wait 5");
+        Board.Ball(1);
+        Board.Go();
+        Run("click Popup TouchCheat", "wait 10");
+        Assert.Equal(GAME_STATE.POPUP_CLEARPOPUP, GLOBAL_SM.popup_idx);
+        Assert.Equal(10000 + 200, GLOBAL_SM.coinCnt);
+        Run("click Popup SettingClick lobby_login", "wait 6");
+        Assert.NotNull(Sent("m_xml_gameinfo.php"));
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.True(GLOBAL_SM.bLogin);
+        Assert.Equal(5000, GLOBAL_SM.coinCnt);
+        Assert.Equal(1, GLOBAL_SM.max_level);
+        Assert.Contains("UILabel label_coin: 5,000", Screen());
+        Assert.Contains("prefab Popup/09_messagecenter", Screen());
+    }
+
+    [Fact]
+    public void J9_LogoutBringsBackTheGuestsOwnSave()
+    {
+        Title();
+        Run("click MainScene onPlayBtnClick btn_guest", "wait 5");
+        GLOBAL_SM.max_level = 3;
+        GLOBAL_SM.coinCnt = 1234;
+        GLOBAL_SM.localGameInfo[0] = new System.Collections.Generic.Dictionary<string, int> { { "score", 5000 }, { "star", 3 } };
+        c_data.saveLocalGameData();
+        Title(1, false);
+        Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 6");
+        CloseAll();
+        Assert.Equal(5000, GLOBAL_SM.coinCnt);
+        Run("click Lobby clickOption btn_option", "wait 1", "click Popup SettingClick setting_logout", "wait 4");
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.False(GLOBAL_SM.bLogin);
+        Assert.False(c_FaceBook.checkFacebookLogin());
+        Assert.Equal(3, GLOBAL_SM.max_level);
+        string s = Screen();
+        Assert.Contains("UILabel label_coin: 1,234", s);
+        Assert.Contains("UISprite level_bg1: btn_LevelBall", s);
+        Assert.Contains("UILabel star_reward0_01: 3/5", s);
+        Assert.DoesNotContain("robby_frd_list_cell", s);
+    }
+
+    [Fact]
+    public void J32_WithTheServerDownALevelIsQueuedAndSyncedOnceARequestIsAnsweredAgain()
+    {
+        Online();
+        Harness.StopServer();
         try
         {
-            Board.Play(1, 1);
-            Run("click Popup TouchCheat", "wait 10");
-            w.WriteLine("GUEST " + Engine.LoadedScene + " coin " + GLOBAL_SM.coinCnt + " max " + GLOBAL_SM.max_level + " popup " + GLOBAL_SM.popup_idx);
-            w.WriteLine(Screen());
-            Run("click Popup SettingClick lobby_login", "wait 6");
-            w.WriteLine("LOGIN " + Engine.LoadedScene + " login " + GLOBAL_SM.bLogin + " coin " + GLOBAL_SM.coinCnt + " max " + GLOBAL_SM.max_level + " popup " + GLOBAL_SM.popup_idx + " state " + GAME_STATE.CURRENT_STATE);
-            w.WriteLine(Screen());
-            for (int i = 0; i < 20 && (GLOBAL_SM.bShowpopup || GLOBAL_SM.popupSequence.Count > 0); i++) Run("click Popup ClosePopup", "wait 1");
-            Run("click Lobby clickOption btn_option", "wait 1", "click Popup SettingClick setting_logout", "wait 4");
-            w.WriteLine("LOGOUT " + Engine.LoadedScene + " login " + GLOBAL_SM.bLogin + " coin " + GLOBAL_SM.coinCnt + " max " + GLOBAL_SM.max_level + " popup " + GLOBAL_SM.popup_idx + " state " + GAME_STATE.CURRENT_STATE);
-            w.WriteLine(Screen());
+            Run("click Lobby clickRankCoin t_1", "wait 1");
+            Assert.Contains("prefab Popup/15_connectionlost", Screen());
+            Assert.False(GLOBAL_SM.bNetConn);
+            Run("key Escape", "wait 1");                // play goes on offline
+            Board.Ball(1);
+            Board.Go();                                 // the start is queued: no GAME_START, the level table's map
+            Assert.Equal(5, Board.Card(0).m_value);
+            Run("click Popup TouchCheat", "wait 10");   // the result is queued too
+            Assert.Equal("LobbyScene", Engine.LoadedScene);
+            Assert.Equal(2, GLOBAL_SM.max_level);
         }
-        finally { Console.SetOut(console); File.WriteAllText("/tmp/online/explore3.txt", w.ToString()); }
+        finally { Harness.StartServer(); }
+        Assert.Empty(Harness.Server.Requests);
+        Run("click Popup ClosePopup", "wait 4", "click Popup ClosePopup", "wait 1");
+        Run("click Lobby clickRankCoin t_2", "wait 2");
+        Assert.True(GLOBAL_SM.bNetConn);
+        SolitaireServer.Request sync = Sent("m_game_sync.php");
+        Assert.Contains("\"access_token\":\"TEST_ACCESS_TOKEN\"", sync["COMMON"]);
+        Assert.Contains("\"gid\":1", sync["GAME_START"]);
+        Assert.Contains("\"result\":\"success\"", sync["GAME_END"]);
+        Assert.Equal(2, Harness.Server.Player.Level);
+        Assert.Equal(3, Harness.Server.Player.Best[1].stars);
+    }
+
+    [Fact]
+    public void J33_TheCoinCardShareIsPostedAsAnOpenGraphStory()
+    {
+        Online();
+        Run("click Lobby clickCoinCard", "wait 1", "click Popup CoinCardClick coincard_free_1", "wait 4");
+        Run("click Popup CoinCardClick coincard_share", "wait 1");
+        Assert.Equal("TEST_ACCESS_TOKEN", Sent("opengraph.php")["access_token"]);
     }
 }
