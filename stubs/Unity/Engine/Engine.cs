@@ -46,13 +46,7 @@ namespace UnityEngine
         internal static void Call(MonoBehaviour mb, string name)
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
-            if (m == null || m.GetParameters().Length != 0) return;
-            try
-            {
-                object r = m.Invoke(mb, null);
-                if (r is IEnumerator e) mb.StartCoroutine(e);
-            }
-            catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
+            if (m != null && m.GetParameters().Length == 0) mb.Invoke(name, null);
         }
 
         public static GameObject FindPath(string path, bool makeBlank)
@@ -80,7 +74,7 @@ namespace UnityEngine
             foreach (string part in parts)
             {
                 made = parent == null ? FindPath(part, false) : parent.Find(part).gameObject;
-                if (made == null) { made = new GameObject(part) { blank = true }; }
+                if (made == null) made = CreateBlank(part);
                 parent = made.transform;
             }
             return made;
@@ -89,7 +83,7 @@ namespace UnityEngine
         /// <summary>The prefabs instantiated and shown now (popups, effects), for the Player's screen.</summary>
         public static IEnumerable<GameObject> ShownPrefabs { get { return Live.Where(g => g.prefab && g.activeInHierarchy); } }
 
-        public static GameObject CreateBlank(string name) { return new GameObject(name) { blank = true }; }
+        internal static GameObject CreateBlank(string name) { return new GameObject(name) { blank = true }; }
 
         internal static void QueueDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 
@@ -211,7 +205,6 @@ namespace UnityEngine
                 object y = e.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
-                if (y is WWW www) www.Begin();
                 c.waitingOn = y;
                 return;
             }

@@ -76,7 +76,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep, blank, prefab, self = true, awoken;
+        internal bool keep, blank, prefab, self = true;
         internal int hiddenAt;     // Engine.Seq when last hidden
         Transform tf;
 
@@ -92,7 +92,7 @@ namespace UnityEngine
             tf = new Transform();
             tf.Attach(this);
             components.Add(tf);
-            if (register) { Engine.Register(this); awoken = true; }
+            if (register) Engine.Register(this);
         }
 
         public Transform transform { get { return tf; } }
@@ -431,7 +431,7 @@ namespace UnityEngine
                 Transform next = t.children.FirstOrDefault(c => c.name == part && !c.destroyed);
                 if (next == null)
                 {
-                    GameObject blank = new GameObject(part) { blank = true };
+                    GameObject blank = Engine.CreateBlank(part);
                     blank.transform.SetParent(t, false);
                     next = blank.transform;
                 }

@@ -34,9 +34,8 @@ namespace UnityEngine
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) { this.url = url; this.postData = postData; postHeaders = headers; Begin(); }
 
-        internal void Begin()
+        void Begin()
         {
-            if (task != null) return;
             if (postData != null)
             {
                 ByteArrayContent content = new ByteArrayContent(postData);
