@@ -24,10 +24,8 @@ public static class Board
     /// <summary>A new run, as a guest, in the lobby.</summary>
     public static void Lobby()
     {
-        Leave();
-        Harness.Fresh();
+        Harness.Fresh();                                // also: no booster suggestion before the first starts
         UnityEngine.Random.InitState(12345);
-        GLOBAL_SM.bSuggestion_cnt1 = 0;                 // no booster suggestion before the first starts
         Player.Start();
         Wait(5);
         Run("click MainScene onPlayBtnClick btn_guest");

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using game.define;
 using UnityEngine;
 using Xunit;
 
@@ -9,8 +11,9 @@ using Xunit;
 public class EngineCollection { }
 
 /// <summary>
-/// Each test starts the engine stand-in from nothing, with an empty data folder. The server
-/// stand-in runs in the test process on a free local port, and the game is pointed at it.
+/// Each test starts the engine stand-in from nothing, with an empty data folder and the game's
+/// statics as at a new start. The server stand-in runs in the test process on a free local port,
+/// and the game is pointed at it.
 /// </summary>
 public static class Harness
 {
@@ -40,11 +43,46 @@ public static class Harness
 
     public static void StopServer() { Server.Stop(); }
 
-    public static void Fresh()
+    /// <summary>A new run: newData false keeps the save of the run before (the next run of the program).</summary>
+    public static void Fresh(bool newData = true)
     {
+        Board.Leave();
         Engine.Reset();
-        string dir = Path.Combine(Path.GetTempPath(), "solitaire-test-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("SOLITAIRE_DATA", dir);
+        if (newData)
+            Environment.SetEnvironmentVariable("SOLITAIRE_DATA", Path.Combine(Path.GetTempPath(), "solitaire-test-" + Guid.NewGuid().ToString("N")));
         PlayerPrefs.Reload();
+        // What a test before this one left in the game's statics, the sign-in and the server.
+        Facebook.Unity.FB.Reset();
+        c_FaceBook.Logout();
+        Server.Player = new SolitaireServer.Player();
+        while (Server.Requests.TryDequeue(out _)) { }
+        GLOBAL_SM.bVersionCheck = true;
+        GLOBAL_SM.nVersionChekCount = 0;
+        GLOBAL_SM.bSuggestion_cnt1 = GLOBAL_SM.bSuggestion_cnt2 = 0;
+        GLOBAL_SM.bSnd_load = false;                    // so c_net (c_synchronize) is kept again
+        GLOBAL_SM.blifeTimeChk = false;
+        GLOBAL_SM.isParsingEnd = false;
+        GLOBAL_SM.bNetConn = true;
+        GLOBAL_SM.levelzone_tbox_opned = null;
+        GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;    // as at a start: no level result to post
+    }
+
+    /// <summary>Sends a request and runs frames until it has finished (BestHTTP answers on the frame loop).</summary>
+    public static BestHTTP.HTTPRequest Send(BestHTTP.HTTPRequest r)
+    {
+        r.Send();
+        for (int i = 0; i < 300 && r.State < BestHTTP.HTTPRequestStates.Finished; i++) Engine.Step();
+        return r;
+    }
+
+    public static void Run(params string[] lines) { foreach (string l in lines) Player.Run(l, TextWriter.Null); }
+    public static string Screen() { return string.Join("\n", Player.Screen()); }
+    public static SolitaireServer.Request Sent(string script) { return Server.Requests.LastOrDefault(r => r.Script == script); }
+
+    /// <summary>Closes the popups shown and queued one after another, as a player taps them away.</summary>
+    public static void ClosePopups()
+    {
+        for (int i = 0; i < 20 && (GLOBAL_SM.bShowpopup || GLOBAL_SM.popupSequence.Count > 0); i++) Run("click Popup ClosePopup", "wait 1");
+        Assert.False(GLOBAL_SM.bShowpopup);
     }
 }

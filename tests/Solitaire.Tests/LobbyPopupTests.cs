@@ -5,6 +5,7 @@ using Facebook.Unity;
 using game.define;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 /// <summary>
 /// The lobby popups (J13-J17, J19), each opened by its click from the Player, as a guest (local
@@ -28,22 +29,14 @@ public class LobbyPopupTests : IDisposable
     static void Lobby(bool online, int level = 5, bool closeEntryPopups = true)
     {
         Harness.Fresh();
-        FB.Reset();
-        Harness.Server.Player = new SolitaireServer.Player { Level = level };
-        while (Harness.Server.Requests.TryDequeue(out _)) { }
+        Harness.Server.Player.Level = level;
         GLOBAL_SM.bIntroIdx = 5;
-        GLOBAL_SM.bSuggestion_cnt1 = GLOBAL_SM.bSuggestion_cnt2 = 0;
-        GLOBAL_SM.levelzone_tbox_opned = null;
-        GLOBAL_SM.blifeTimeChk = false;
-        GLOBAL_SM.bSnd_load = false;        // so c_net (c_synchronize) is kept again
-        GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;    // as at a start: no level result to post
-        GLOBAL_SM.bLogin = GLOBAL_SM.isParsingEnd = false;
         Player.Start();
         Player.Frames(150);
         Click(online ? "MainScene onLoginBtnClick btn_facebooklogin" : "MainScene onPlayBtnClick btn_guest", 300);
         Assert.Equal(online, GLOBAL_SM.bLogin);
         Assert.Equal("LobbyScene", Engine.LoadedScene);
-        if (closeEntryPopups) CloseAll();
+        if (closeEntryPopups) ClosePopups();
     }
 
     static void Click(string line, int frames = 30)
@@ -52,17 +45,8 @@ public class LobbyPopupTests : IDisposable
         Player.Frames(frames);
     }
 
-    static void CloseAll()
-    {
-        for (int i = 0; i < 20 && (GLOBAL_SM.bShowpopup || GLOBAL_SM.popupSequence.Count > 0); i++) Click("Popup ClosePopup");
-        Assert.False(GLOBAL_SM.bShowpopup);
-    }
-
     static bool Shown(string popup) { return Player.Screen().Contains("prefab Popup/" + popup); }
 
-    static int Jewels { get { return EncryptedPlayerPrefs.decodingInt(GLOBAL_SM.jewelCnt); } }
-
-    static SolitaireServer.Request Sent(string script) { return Harness.Server.Requests.LastOrDefault(r => r.Script == script); }
 
     // A level played from the play popup and won (the in-game cheat), back to the lobby's clear popup.
     static void WinLevel()
@@ -110,7 +94,7 @@ public class LobbyPopupTests : IDisposable
         Click("Popup UnlockClick unlock_buy", 60);
         Assert.Equal("2", Sent("m_xml_exchange_jewel.php")["target_count"]);
         Assert.Equal(48, Harness.Server.Player.Jewel);
-        Assert.Equal(48, Jewels);
+        Assert.Equal(48, Board.Jewels);
         Assert.Equal(3, GLOBAL_SM.currentKeyCnt);
         Assert.True(Shown("07_Unlocknextstage2"));
 
@@ -151,7 +135,7 @@ public class LobbyPopupTests : IDisposable
         Assert.Equal(0, GLOBAL_SM.s_numOfMail);
         Assert.False(Shown("09_messagecenter"));
 
-        CloseAll();
+        ClosePopups();
         Click("Popup DrawPlaypopup");
         Click("Popup LevelClick level_item3");
         Assert.True(Shown("22_askcards"));
@@ -165,13 +149,13 @@ public class LobbyPopupTests : IDisposable
         Lobby(true);
         Click("Lobby clickCoinStore");
         Click("Popup ShopClick coinstore_0");
-        Assert.Equal(41, Jewels);
+        Assert.Equal(41, Board.Jewels);
         Assert.Equal(15500, GLOBAL_SM.coinCnt);
         Click("Popup ClosePopup");
 
         Click("Lobby clickLifeStore");
         Click("Popup ShopClick lifestore_6");
-        Assert.Equal(33, Jewels);
+        Assert.Equal(33, Board.Jewels);
         Assert.Equal(10, GLOBAL_SM.lifeCnt);
         Click("Popup ClosePopup");
 
@@ -185,7 +169,7 @@ public class LobbyPopupTests : IDisposable
         Click("Popup ShopClick jewelstore_0", 90);
         Assert.Equal(pending + 1, InAppManager.Pending.Count);
         Assert.Equal("solitaire_jewel_01", InAppManager.Pending.Last().Key);
-        Assert.Equal(33, Jewels);
+        Assert.Equal(33, Board.Jewels);
         Assert.Equal(33, Harness.Server.Player.Jewel);
         Assert.Null(Sent("m_xml_buy_jewel.php"));
     }
@@ -194,14 +178,14 @@ public class LobbyPopupTests : IDisposable
     public void SpendingWithoutEnoughJewelsOrCoinsIsRefused()
     {
         Lobby(false);
-        Assert.Equal(10, Jewels);
+        Assert.Equal(10, Board.Jewels);
         Click("Lobby clickCoinStore");
         Click("Popup ShopClick coinstore_1");      // 59 jewels
-        Assert.Equal(10, Jewels);
+        Assert.Equal(10, Board.Jewels);
         Assert.Equal(10000, GLOBAL_SM.coinCnt);
         Assert.True(Shown("06_youareoutof2"));
         Assert.Equal(new[] { GAME_STATE.POPUP_COINSHOP }, GLOBAL_SM.popupSequence);
-        CloseAll();
+        ClosePopups();
 
         GLOBAL_SM.max_level = 11;
         Click("Lobby clickLock");
@@ -209,10 +193,10 @@ public class LobbyPopupTests : IDisposable
         GLOBAL_SM.currentKeyCnt = 0;
         GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt(2);
         Click("Popup UnlockClick unlock_buy");     // 3 keys, 3 jewels
-        Assert.Equal(2, Jewels);
+        Assert.Equal(2, Board.Jewels);
         Assert.Equal(0, GLOBAL_SM.currentKeyCnt);
         Assert.Equal(GAME_STATE.POPUP_NEEDMOREJEWELS, GLOBAL_SM.popup_idx);
-        CloseAll();
+        ClosePopups();
 
         GLOBAL_SM.max_level = 5;
         GLOBAL_SM.coinCnt = 1000;
@@ -252,7 +236,7 @@ public class LobbyPopupTests : IDisposable
             Assert.Equal(5500, GLOBAL_SM.coinCnt);
             Click("Popup Thanks_EventClick thanks_finish_card", 60);
             Assert.NotNull(Sent("m_xml_event_thanksgiving_finish.php"));
-            CloseAll();
+            ClosePopups();
 
             Click("Lobby clickCoinCard");
             Assert.True(Shown("20_dailycoin"));
@@ -260,7 +244,7 @@ public class LobbyPopupTests : IDisposable
             Assert.Equal("1", Sent("m_xml_daily_card.php")["spin_type"]);
             Assert.Equal(5500 + 200 + 50, GLOBAL_SM.coinCnt);
             Assert.Contains("UILabel Popup/20_dailycoin/coincard_1/txt_coin: 200", Player.Screen());
-            CloseAll();
+            ClosePopups();
 
             // The Valentine popup from the queue: unchecked, "share" lets it show again (its own time).
             DateTime mobileEvent = GLOBAL_SM.m_eventTime = new DateTime(2000, 1, 1);

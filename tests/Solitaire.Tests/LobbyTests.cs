@@ -7,6 +7,8 @@ using game.define;
 using Unity.Notifications.Android;
 using UnityEngine;
 using Xunit;
+using static Harness;
+using static OnlineTests;
 using static TitleTests;
 
 /// <summary>The lobby from the title on: entering as a guest, after a level, the map, lives, intro and help, a lost connection.</summary>
@@ -140,15 +142,6 @@ public class LobbyTests
         }
         finally { Console.SetOut(console); }
         Assert.DoesNotContain("Exception", log.ToString());
-    }
-
-    /// <summary>Signed in from the title, the lobby's entry popups closed.</summary>
-    static void Online()
-    {
-        Title();
-        Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 4");
-        CloseAll();
-        Assert.True(GLOBAL_SM.bLogin);
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using Facebook.Unity;
 using game.define;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 /// <summary>
 /// Online play through the sign-in stand-in and the in-process server stand-in: login from the
@@ -16,43 +17,22 @@ public class OnlineTests : IDisposable
 {
     public void Dispose() { Board.Leave(); GLOBAL_SM.bNetConn = true; }
 
-    static void Run(params string[] lines) { foreach (string l in lines) Player.Run(l, TextWriter.Null); }
-    static string Screen() { return string.Join("\n", Player.Screen()); }
-    static SolitaireServer.Request Sent(string script) { return Harness.Server.Requests.LastOrDefault(r => r.Script == script); }
-
     /// <summary>A new run at the title, signed out; the server's player is new, at the given level.</summary>
     static void Title(int level = 1, bool fresh = true)
     {
-        Board.Leave();
-        if (fresh) Harness.Fresh();
-        else { Engine.Reset(); PlayerPrefs.Reload(); }
-        FB.Reset();
-        c_FaceBook.Logout();
-        Harness.Server.Player = new SolitaireServer.Player { Level = level };
-        while (Harness.Server.Requests.TryDequeue(out _)) { }
+        Harness.Fresh(fresh);
+        Harness.Server.Player.Level = level;
         GLOBAL_SM.bIntroIdx = 5;                        // level 1's intro (J20) skipped
-        GLOBAL_SM.bSuggestion_cnt1 = GLOBAL_SM.bSuggestion_cnt2 = 0;
-        GLOBAL_SM.bVersionCheck = true;
-        GLOBAL_SM.nVersionChekCount = 0;
-        GLOBAL_SM.blifeTimeChk = GLOBAL_SM.bSnd_load = false;
-        GLOBAL_SM.isParsingEnd = false;
-        GLOBAL_SM.bNetConn = true;
-        GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;
         Player.Start();
         Run("wait 5");
     }
 
-    static void CloseAll()
-    {
-        for (int i = 0; i < 20 && (GLOBAL_SM.bShowpopup || GLOBAL_SM.popupSequence.Count > 0); i++) Run("click Popup ClosePopup", "wait 1");
-    }
-
     /// <summary>Signed in from the title, in the lobby with its entry popups closed.</summary>
-    static void Online(int level = 1)
+    internal static void Online(int level = 1)
     {
         Title(level);
         Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 6");
-        CloseAll();
+        ClosePopups();
         Assert.True(GLOBAL_SM.bLogin);
     }
 
@@ -173,7 +153,7 @@ public class OnlineTests : IDisposable
         c_data.saveLocalGameData();
         Title(1, false);
         Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 6");
-        CloseAll();
+        ClosePopups();
         Assert.Equal(5000, GLOBAL_SM.coinCnt);
         Run("click Lobby clickOption btn_option", "wait 1", "click Popup SettingClick setting_logout", "wait 4");
         Assert.Equal("LobbyScene", Engine.LoadedScene);

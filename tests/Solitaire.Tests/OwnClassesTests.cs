@@ -45,13 +45,7 @@ public class OwnClassesTests
         Assert.NotEqual(0, c_util.Https_State(refused));
     }
 
-    static HTTPRequest Send(string url)
-    {
-        HTTPRequest r = new HTTPRequest(new Uri(url), HTTPMethods.Post);
-        r.Send();
-        for (int i = 0; i < 300 && r.State < HTTPRequestStates.Finished; i++) Engine.Step();
-        return r;
-    }
+    static HTTPRequest Send(string url) { return Harness.Send(new HTTPRequest(new Uri(url), HTTPMethods.Post)); }
 
     [Fact]
     public void MapParserFillsEachCardsEightFields()

@@ -15,9 +15,7 @@ public class ServerTests
         r.AddField("access_token", "TEST_ACCESS_TOKEN");
         r.AddField("device", "android");
         for (int i = 0; i < fields.Length; i += 2) r.AddField(fields[i], fields[i + 1]);
-        r.Send();
-        for (int i = 0; i < 300 && r.State < HTTPRequestStates.Finished; i++) Engine.Step();
-        Assert.Equal(0, c_util.Https_State(r));
+        Assert.Equal(0, c_util.Https_State(Harness.Send(r)));
         return r;
     }
 

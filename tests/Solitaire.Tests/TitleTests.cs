@@ -4,6 +4,7 @@ using System.Linq;
 using game.define;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 /// <summary>From the Player's start to the title's ways on: version check, level data, guest play, options, exit.</summary>
 [Collection("engine")]
@@ -12,15 +13,8 @@ public class TitleTests
     /// <summary>A new run at the title: fresh data, signed out, the version check still to do.</summary>
     internal static void Title(bool fresh = true)
     {
-        if (fresh) Harness.Fresh();
-        else { Engine.Reset(); PlayerPrefs.Reload(); }
-        c_FaceBook.Logout();
-        GLOBAL_SM.bVersionCheck = true;
-        GLOBAL_SM.nVersionChekCount = 0;
+        Harness.Fresh(fresh);
         GLOBAL_SM.bIntroIdx = 0;
-        GLOBAL_SM.bSuggestion_cnt1 = 0;
-        GLOBAL_SM.bSnd_load = false;
-        GLOBAL_SM.blifeTimeChk = false;
         Player.Start();
         Player.Frames(30);
     }
@@ -31,9 +25,6 @@ public class TitleTests
         Title(fresh);
         Run("click MainScene onPlayBtnClick btn_guest", "wait 2", "click Lobby clickIntroSkip intro_skip", "wait 1");
     }
-
-    internal static void Run(params string[] lines) { foreach (string l in lines) Player.Run(l, TextWriter.Null); }
-    internal static string Screen() { return string.Join("\n", Player.Screen()); }
 
     /// <summary>Closes the popups shown one after another (back key), as a player taps them away.</summary>
     internal static void CloseAll() { for (int i = 0; i < 10 && GLOBAL_SM.bShowpopup; i++) Run("key Escape", "wait 1"); }
