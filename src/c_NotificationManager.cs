@@ -6,7 +6,8 @@ using Unity.Notifications.Android;
 
 /// <summary>
 /// Local notifications of the device. setStart registers the channel once; each notification type
-/// keeps at most one scheduled notification, so scheduling again replaces the earlier one.
+/// keeps at most one scheduled notification, so scheduling again replaces the earlier one, also
+/// one that an earlier scene's manager scheduled (each scene's scPopup makes its own).
 /// </summary>
 public class c_NotificationManager : MonoBehaviour {
 
@@ -16,7 +17,7 @@ public class c_NotificationManager : MonoBehaviour {
 
     private const string CHANNEL_ID = "solitaire_life";
 
-    private Dictionary<NotificationType, int> m_scheduled = new Dictionary<NotificationType, int>();
+    private static Dictionary<NotificationType, int> m_scheduled = new Dictionary<NotificationType, int>();
     private bool m_started = false;
 
     public void setStart() {

@@ -778,6 +778,7 @@ public class scLoading : MonoBehaviour
 			c_util.N_LOG("WWW Error: " + www.error);
 			GLOBAL_SM.bConnect = false;            
 			GLOBAL_SM.bConnectInit = false;
+			GLOBAL_SM.bGameInfo = false;
 			//connection lost
 			c_util.connectionLost();
 		}
@@ -830,6 +831,7 @@ public class scLoading : MonoBehaviour
 		else{
 			GLOBAL_SM.bConnect = false;            
 			GLOBAL_SM.bConnectInit = false;
+			GLOBAL_SM.bGameInfo = false;
 			//connection lost
 			c_util.connectionLost();
 		}

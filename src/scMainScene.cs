@@ -43,15 +43,12 @@ public class scMainScene : MonoBehaviour {
         c_data.loadbLogin();
         c_data.loadOptionData();
         
-        // autoLogin is reset to false a few lines below, so this copy has no lasting effect and
-        // the automatic login branch in Update never runs.
         autoLogin = game.define.GLOBAL_SM.bLogin;
         game.define.GLOBAL_SM.bNoLoading = false;
         game.define.GLOBAL_SM.bGameInfo = false;
         btn_facebooklogin    = null;
         btn_play    = null;
         blogin      = false;
-        autoLogin   = false;
         autoLoginInit   = false;
         autoLoginInit2  = false;
         autologin_cnt = 0;
@@ -258,6 +255,7 @@ public class scMainScene : MonoBehaviour {
             game.define.GLOBAL_SM.bConnect   = false;
             game.define.GLOBAL_SM.bConnectInit   = false;
             game.define.GLOBAL_SM.bNoLoading = false;
+            game.define.GLOBAL_SM.bGameInfo = false;
 
             c_util.connectionLost();
         }
@@ -311,6 +309,7 @@ public class scMainScene : MonoBehaviour {
             game.define.GLOBAL_SM.bConnect   = false;
             game.define.GLOBAL_SM.bConnectInit   = false;
             game.define.GLOBAL_SM.bNoLoading = false;
+            game.define.GLOBAL_SM.bGameInfo = false;
 
             c_util.connectionLost();
         }

@@ -27,9 +27,9 @@ public partial class scPopup : MonoBehaviour
 		if (a.ToString().Equals("unlock_open"))
 		{
 			this.ClosePopup();
-			// Locked areas come every ten levels, so select_level 20 maps to box entry 1 and
-			// levels 10 to 19 all share index 0. A select_level below 10 would give index -1.
-			c_xmlLoad.tBoxObj[GLOBAL_SM.select_level / 10 - 1]["opened"] = "true";
+			// Locked areas come every ten levels; the one opened is the player's newest, as the
+			// tid and bGateOpened below: max_level 10 to 19 all share index 0.
+			c_xmlLoad.tBoxObj[(int)GLOBAL_SM.max_level / 10 - 1]["opened"] = "true";
 			GLOBAL_SM.bunlockStage = true;
 			if (GLOBAL_SM.bLogin)
 			{
@@ -520,7 +520,6 @@ public partial class scPopup : MonoBehaviour
 			// goes through, because bshowSuggestion is then set.
 			if ((GLOBAL_SM.bSuggestion_cnt1 + 1) % 3 == 0 && !this.bshowSuggestion && !this.bBuyItem && GAME_STATE.CURRENT_STATE != GAME_STATE.GAME_START)
 			{
-				this.bSetCoin = false;
 				flag = true;
 				this.bshowSuggestion = true;
 				GLOBAL_SM.popupSequence.Add(GAME_STATE.POPUP_SUGGESTION01);

@@ -28,7 +28,9 @@ public partial class scPopup : MonoBehaviour
 		{
 			this.setLoading(false);
 			game.define.GLOBAL_SM.bConnectionload = false;
-			DrawConnectionlostpopup();
+			// Queued, so a popup still closing does not drop it; once, and not over itself.
+			if (game.define.GLOBAL_SM.popup_idx != game.define.GAME_STATE.POPUP_CONNECTIONLOST && !game.define.GLOBAL_SM.popupSequence.Contains(game.define.GAME_STATE.POPUP_CONNECTIONLOST))
+				game.define.GLOBAL_SM.popupSequence.Insert(0, game.define.GAME_STATE.POPUP_CONNECTIONLOST);
 		}
 		
 		if (game.define.GLOBAL_SM.bConnect == true

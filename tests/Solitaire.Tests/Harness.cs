@@ -53,7 +53,9 @@ public static class Harness
         PlayerPrefs.Reload();
         // What a test before this one left in the game's statics, the sign-in and the server.
         Facebook.Unity.FB.Reset();
-        c_FaceBook.Logout();
+        c_FaceBook.s_userAccessToken = string.Empty;    // signed out; a kept save keeps its login
+        c_FaceBook.isPermissionUserFriends = false;
+        GLOBAL_SM.bLogin = false;
         Server.Player = new SolitaireServer.Player();
         while (Server.Requests.TryDequeue(out _)) { }
         GLOBAL_SM.bVersionCheck = true;
@@ -64,6 +66,8 @@ public static class Harness
         GLOBAL_SM.isParsingEnd = false;
         GLOBAL_SM.bNetConn = true;
         GLOBAL_SM.levelzone_tbox_opned = null;
+        GLOBAL_SM.bShowpopup = false;                   // no popup left open or closing
+        GLOBAL_SM.popup_idx = GAME_STATE.POPUP_NULL;
         GAME_STATE.CURRENT_STATE = GAME_STATE.GAME_LOAD;    // as at a start: no level result to post
     }
 

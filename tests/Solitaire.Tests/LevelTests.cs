@@ -12,7 +12,8 @@ public class LevelTests : System.IDisposable
     public void J12_LevelBallBoostersAndGotoGameSpendALife()
     {
         Board.Lobby();
-        Board.Cleared(14);
+        Board.Cleared(24);                              // three boosters open, two chosen:
+        GLOBAL_SM.bSuggestion_cnt1 = 2;                 // the third start goes through the suggestion step
         Board.Ball(1);
         Board.Run("click Popup LevelClick level_item0");
         Board.Run("click Popup LevelClick level_item1");

@@ -98,6 +98,10 @@ public class LobbyPopupTests : IDisposable
         Assert.Equal(3, GLOBAL_SM.currentKeyCnt);
         Assert.True(Shown("07_Unlocknextstage2"));
 
+        Click("Popup ClosePopup");
+        Board.Ball(3);                              // a level of the zone before, chosen last
+        Click("Popup ClosePopup");
+        Click("Lobby clickLock");
         Click("Popup UnlockClick unlock_open", 90);
         Assert.Contains(0, Harness.Server.Player.Gates);
         Assert.Equal("true", c_xmlLoad.tBoxObj[0]["opened"]);

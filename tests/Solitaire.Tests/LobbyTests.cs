@@ -114,6 +114,20 @@ public class LobbyTests
     }
 
     [Fact]
+    public void TheFullHeartsNoticeOfOneSceneIsReplacedInTheNext()
+    {
+        Board.Lobby();
+        AndroidNotificationCenter.Scheduled.Clear();
+        Board.Ball(1);
+        Board.Go();                                     // the life spent schedules it in the lobby
+        Run("pause");
+        Assert.Single(AndroidNotificationCenter.Scheduled);
+        Run("resume");
+        Assert.Empty(AndroidNotificationCenter.Scheduled);
+        Board.Leave();
+    }
+
+    [Fact]
     public void LevelOneShowsTheIntroCutsThenTheHelpPages()
     {
         Title();
@@ -153,6 +167,8 @@ public class LobbyTests
         try
         {
             Run("click Lobby clickRankCoin t_1", "wait 1");
+            Assert.Contains("prefab Popup/15_connectionlost", Screen());
+            Run("click Popup clickConn conn_retry", "wait 1");   // fails again while the popup closes
             Assert.Contains("prefab Popup/15_connectionlost", Screen());
         }
         finally { Harness.StartServer(); }

@@ -56,6 +56,34 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void J3_AReturningPlayerIsLoggedInByItselfOnTheNextRun()
+    {
+        Online();
+        Title(1, false);
+        Run("wait 5");
+        Assert.NotNull(Sent("m_xml_gameinfo.php"));
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.Contains("UILabel label_coin: 5,000", Screen());
+    }
+
+    [Fact]
+    public void J3_J21_ATitleLoginThatFailedIsSentAgainOnRetry()
+    {
+        Title();
+        Harness.StopServer();
+        try
+        {
+            Run("click MainScene onLoginBtnClick btn_facebooklogin", "wait 2");
+            Assert.Contains("prefab Popup/15_connectionlost", Screen());
+        }
+        finally { Harness.StartServer(); }
+        Run("click Popup clickConn conn_retry", "wait 6");
+        Assert.NotNull(Sent("m_xml_gameinfo.php"));
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.Contains("UILabel label_coin: 5,000", Screen());
+    }
+
+    [Fact]
     public void J12_J22_ALevelStartedOnlineIsBuiltFromGameStartsMapAndPaysTheServersPrice()
     {
         // The server's level table is a copy, changed after the login: GAME_START's level 1 then
@@ -140,6 +168,25 @@ public class OnlineTests : IDisposable
         Assert.Equal(1, GLOBAL_SM.max_level);
         Assert.Contains("UILabel label_coin: 5,000", Screen());
         Assert.Contains("prefab Popup/09_messagecenter", Screen());
+    }
+
+    [Fact]
+    public void J8_J21_ALoginFromTheLobbyThatFailsWhileTheOptionsCloseShowsTheLostConnectionThenRetries()
+    {
+        Title();
+        Run("click MainScene onPlayBtnClick btn_guest", "wait 5");
+        ClosePopups();
+        Harness.StopServer();
+        try
+        {
+            Run("click Lobby clickOption btn_option", "wait 1", "click Popup SettingClick setting_login", "wait 2");
+            Assert.Contains("prefab Popup/15_connectionlost", Screen());
+        }
+        finally { Harness.StartServer(); }
+        Run("click Popup clickConn conn_retry", "wait 6");
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.True(GLOBAL_SM.bLogin);
+        Assert.Equal(5000, GLOBAL_SM.coinCnt);
     }
 
     [Fact]
