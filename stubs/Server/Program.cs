@@ -9,7 +9,7 @@
 //   SOLITAIRE_SERVER_EVENTS=1        announce the events (Halloween, Thanksgiving, Christmas,
 //                                    Valentine, jewel sale, sync, St Patrick)
 //   SOLITAIRE_SERVER_CA_COMMAND      when set, replies carry this ca_command (reload popup)
-//   SOLITAIRE_SERVER_LEVEL           the player's starting level (default 1)
+//   SOLITAIRE_SERVER_LEVEL           the player's starting level (default 1), see Player.StartAt
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,7 +58,7 @@ namespace SolitaireServer
         public Server(string optionXml)
         {
             OptionXml = optionXml;
-            if (int.TryParse(Environment.GetEnvironmentVariable("SOLITAIRE_SERVER_LEVEL"), out int level)) Player.Level = level;
+            if (int.TryParse(Environment.GetEnvironmentVariable("SOLITAIRE_SERVER_LEVEL"), out int level)) Player.StartAt(level);
         }
 
         public static string FindOptionXml([CallerFilePath] string here = "")

@@ -68,6 +68,13 @@ namespace SolitaireServer
         /// <summary>Gates opened one after another from zone 0: the highest zone the player may enter.</summary>
         public int Zone { get { int z = 0; while (Gates.Contains(z)) z++; return z; } }
 
+        /// <summary>A player who has come to a level: every gate before the one that level waits at is open.</summary>
+        public void StartAt(int level)
+        {
+            Level = level;
+            for (int z = 0; z < (level - 1) / 10 - 1; z++) Gates.Add(z);
+        }
+
         public List<string> KeysOf(int zone)
         {
             if (!Keys.ContainsKey(zone)) Keys[zone] = new List<string>();

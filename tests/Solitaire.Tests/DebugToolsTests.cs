@@ -1,3 +1,5 @@
+using System;
+using System.Buffers.Binary;
 using System.IO;
 using Xunit;
 
@@ -12,7 +14,10 @@ public class DebugToolsTests
         Assert.True(SRDebugger.SRDebug.IsInitialized);
         StringWriter output = new StringWriter();
         Player.Run("bugreport", output);
-        Assert.NotNull(SRDebugger.Internal.BugReportScreenshotUtil.ScreenshotData);
-        Assert.Contains("[bugreport] screenshot", output.ToString());
+        byte[] png = SRDebugger.Internal.BugReportScreenshotUtil.ScreenshotData;
+        Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png[..8]);
+        Assert.Equal(960, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));    // IHDR: the screen's size
+        Assert.Equal(640, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
+        Assert.Contains("[bugreport] screenshot " + png.Length + " bytes", output.ToString());
     }
 }

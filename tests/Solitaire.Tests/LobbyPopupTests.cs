@@ -29,7 +29,7 @@ public class LobbyPopupTests : IDisposable
     static void Lobby(bool online, int level = 5, bool closeEntryPopups = true)
     {
         Harness.Fresh();
-        Harness.Server.Player.Level = level;
+        Harness.Server.Player.StartAt(level);
         GLOBAL_SM.bIntroIdx = 5;
         Player.Start();
         Player.Frames(150);
@@ -79,32 +79,39 @@ public class LobbyPopupTests : IDisposable
     }
 
     [Fact]
-    public void J14_TheZoneGateBuysKeysWithJewelsAsksFriendsAndOpens()
+    public void J14_TheGateAfterLevelSixtyAsksFriendsBuysKeysWithJewelsAndOpens()
     {
-        Lobby(true, 11);
+        Lobby(true, 61);
         Click("Lobby clickLock");
-        Assert.True(Shown("07_Unlocknextstage2"));
+        Assert.True(Shown("07_Unlocknextstage"));           // past level 51 the keys are not free
+        Assert.Contains("UILabel unlock_label_price: 3", Player.Screen());
 
         Click("Popup UnlockClick unlock_ask");
         Assert.Contains("to 1002,1003", FB.Calls.Last());
-        Assert.Equal("1", Sent("m_key_request.php")["tid"]);
+        Assert.Equal("6", Sent("m_key_request.php")["tid"]);
 
+        GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt(2);
         Click("Lobby clickLock");
-        GLOBAL_SM.currentKeyCnt = 1;
+        Click("Popup UnlockClick unlock_buy");
+        Assert.Equal(GAME_STATE.POPUP_NEEDMOREJEWELS, GLOBAL_SM.popup_idx);
+        ClosePopups();
+
+        GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt(50);
+        Click("Lobby clickLock");
         Click("Popup UnlockClick unlock_buy", 60);
-        Assert.Equal("2", Sent("m_xml_exchange_jewel.php")["target_count"]);
-        Assert.Equal(48, Harness.Server.Player.Jewel);
-        Assert.Equal(48, Board.Jewels);
+        Assert.Equal("3", Sent("m_xml_exchange_jewel.php")["target_count"]);
+        Assert.Equal(47, Harness.Server.Player.Jewel);
+        Assert.Equal(47, Board.Jewels);
         Assert.Equal(3, GLOBAL_SM.currentKeyCnt);
         Assert.True(Shown("07_Unlocknextstage2"));
 
         Click("Popup ClosePopup");
-        Board.Ball(3);                              // a level of the zone before, chosen last
+        Board.Ball(53);                             // a level of a zone before, chosen last
         Click("Popup ClosePopup");
         Click("Lobby clickLock");
         Click("Popup UnlockClick unlock_open", 90);
-        Assert.Contains(0, Harness.Server.Player.Gates);
-        Assert.Equal("true", c_xmlLoad.tBoxObj[0]["opened"]);
+        Assert.Contains(5, Harness.Server.Player.Gates);
+        Assert.Equal("true", c_xmlLoad.tBoxObj[5]["opened"]);
         Assert.Equal(6000, Harness.Server.Player.Coin);
         Assert.True(Shown("03_congratulation"));
     }
@@ -191,10 +198,10 @@ public class LobbyPopupTests : IDisposable
         Assert.Equal(new[] { GAME_STATE.POPUP_COINSHOP }, GLOBAL_SM.popupSequence);
         ClosePopups();
 
-        GLOBAL_SM.max_level = 11;
+        GLOBAL_SM.max_level = GLOBAL_SM.s_level = 61;    // at the gate after level 60, zones 0-5 open
+        GLOBAL_SM.max_levelzone = 5;
         Click("Lobby clickLock");
-        Assert.True(Shown("07_Unlocknextstage2"));
-        GLOBAL_SM.currentKeyCnt = 0;
+        Assert.True(Shown("07_Unlocknextstage"));
         GLOBAL_SM.jewelCnt = EncryptedPlayerPrefs.encryptionInt(2);
         Click("Popup UnlockClick unlock_buy");     // 3 keys, 3 jewels
         Assert.Equal(2, Board.Jewels);

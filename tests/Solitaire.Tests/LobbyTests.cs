@@ -78,9 +78,9 @@ public class LobbyTests
         Run("click Lobby clickHome home_Btn", "wait 2");
         Assert.Equal(0f, map.position.y, 3);
         // Past the top of the last zone: more levels are coming.
-        Run("drag 400 620 400 20 5", "wait 1", "drag 400 620 400 20 5", "wait 1");
+        for (int i = 0; i < 8 && !Screen().Contains("08_comingsoon"); i++) Run("drag 400 620 400 20 5", "wait 1");
         Assert.Contains("prefab Popup/08_comingsoon", Screen());
-        Assert.Contains("prefab Map_Skin/lobby_stage2", Screen());
+        Assert.Contains("prefab Map_Skin/lobby_stage6", Screen());
 
         CloseAll();
         Run("click Lobby clickRankShow btn_close", "wait 1");

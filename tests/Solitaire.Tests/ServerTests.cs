@@ -35,7 +35,7 @@ public class ServerTests
         Assert.Equal(1, GLOBAL_SM.Version_Update_Check);
 
         c_xmlLoad.getLevelUpdateCheckXML(Gunzip(URL.LEVELUPDATE, "level", "0"));
-        Assert.Equal(30, CONST_VALUE.MAX_STAGE);
+        Assert.Equal(70, CONST_VALUE.MAX_STAGE);
 
         c_xmlLoad.loadMyInfo(Gunzip(URL.GAME_INFO));
         Assert.Equal(Harness.Server.Player.Coin.ToString(), c_xmlLoad.obj["coin"]);

@@ -75,9 +75,9 @@ public class TitleTests
     {
         CONST_VALUE.MAX_STAGE = 800;
         Title();
-        Assert.Equal(30, CONST_VALUE.MAX_STAGE);
-        Assert.Equal(2, CONST_VALUE.MAX_LEVEL_ZONE);
-        Assert.Equal(30, EncryptedPlayerPrefs.GetInt("MAX_STAGE"));
+        Assert.Equal(70, CONST_VALUE.MAX_STAGE);
+        Assert.Equal(6, CONST_VALUE.MAX_LEVEL_ZONE);
+        Assert.Equal(70, EncryptedPlayerPrefs.GetInt("MAX_STAGE"));
     }
 
     [Fact]
