@@ -1128,6 +1128,9 @@ public class Game : MonoBehaviour {
 		switch(_type){
 			case 0:
 				c_util.G_LOG("Time Over");
+				// A fail state, as the other cases set theirs, so the loading scene posts the result
+				// (GAME_STATE has none for time: the lobby's fail popup shows the score line).
+				game.define.GAME_STATE.CURRENT_STATE = game.define.GAME_STATE.GAME_FAIL_SCORE;
 				if(C_messageWindow.continueTimeMessagePopup()){
 				}else{
 					C_messageWindow.gameoverMessagePopup();

@@ -48,6 +48,53 @@ public class  MissionInfoWindow:tk2dSprite
 		m_missionData = _missionData;
 	
 		remainMissionCardDisPlay();
+		startTimer();
+	}
+	
+	
+	/// <summary>
+	/// A time goal counts down once a second from its seconds; a later init (a continue) goes on
+	/// from what is left. The timer's thread only hands each tick to the frame loop.
+	/// </summary>
+	void startTimer()
+	{
+		if(!isTimeMission())
+			return;
+		if(m_time <= 0)
+			m_time = m_missionData[GameCommon.MISSION_TYPE_TIME];
+		if(m_timer == null)
+		{
+			System.Threading.SynchronizationContext frameLoop = System.Threading.SynchronizationContext.Current;
+			m_timer = new System.Timers.Timer(1000);
+			m_timer.Elapsed += (sender, e) => frameLoop.Post(_ => tick(), null);
+		}
+		m_timer.Start();
+	}
+	
+	
+	/// <summary>
+	/// Only the level's current window counts (a new one is made with new, so it is compared by
+	/// reference), and only while the level is played: a cleared level stops it. At zero the timer
+	/// stops and the fail is raised once.
+	/// </summary>
+	void tick()
+	{
+		if(!ReferenceEquals(Game.C_missionInfoWindow, this) || Game.b_finish)
+		{
+			pauseTimer();
+			return;
+		}
+		if(!m_timer.Enabled || GAME_STATE.CURRENT_STATE != GAME_STATE.GAME_START)
+			return;
+		
+		m_time--;
+		Game.spSubMCount.GetComponentInChildren<UILabel>().text = c_util.parseMinSec(m_time, true);
+		if(m_time <= 0)
+		{
+			pauseTimer();
+			if(missionFailEvent != null)
+				missionFailEvent();
+		}
 	}
 	
 	

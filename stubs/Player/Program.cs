@@ -92,6 +92,7 @@ public static class Player
             case "scene": Engine.LoadNow(a[1], false); break;
             case "frames": Frames(int.Parse(a[1])); break;
             case "wait": Frames((int)Math.Ceiling(F(1) / Engine.FrameTime - 1e-3)); break;
+            case "sleep": System.Threading.Thread.Sleep((int)(F(1) * 1000)); Frames(1); break;
             case "tap":
                 Input.mousePosition = new Vector3(F(1), F(2), 0);
                 Input.buttonsDown.Add(0);

@@ -180,6 +180,36 @@ public class LevelTests : System.IDisposable
     }
 
     [Fact]
+    public void J30_TheTimeGoalCountsDownInRealSeconds_AtZeroTheLevelFails_ClearedInTimeItWins()
+    {
+        Board.Lobby();
+        Board.Cleared(28);                               // the in-game items open
+        c_xmlLoad.gameInfoObj[3]["mission_time"] = "2";  // level 4's goal, made short
+        Board.Ball(4);
+        Board.Go();
+        Board.Run("sleep 3");
+        Assert.Contains("UILabel board_mission/02/label_time: 0:00", Harness.Screen());
+        Assert.Equal(GameCommon.MISSION_FAIL_TIME, Game.C_gameData.m_FailCode);
+        Assert.Contains("prefab ingame_popup/02_02_gameover", Harness.Screen());
+        Board.Wait(6);
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.Equal(GAME_STATE.POPUP_FAIL, GLOBAL_SM.popup_idx);
+        Assert.Equal(4, GLOBAL_SM.lifeCnt);
+
+        Harness.ClosePopups();
+        c_xmlLoad.gameInfoObj[3]["mission_time"] = "6";
+        Board.Ball(4);
+        Board.Go();
+        SHOP.INGAME_ITEM_COUNT[SHOP.HAMMER] = 99;
+        Game.InGameItemCountSetting();
+        for (int i = 0; i < 18; i++) Board.Use("item_hammer", i);    // the target cards too, in time
+        Assert.True(Game.b_finish);
+        Board.Run("sleep 6");                            // the end of the level outlasts the goal
+        Board.Wait(12);
+        Assert.Equal(GAME_STATE.POPUP_CLEARPOPUP, GLOBAL_SM.popup_idx);
+    }
+
+    [Fact]
     public void J30_J7_AWonLevelGivesStarsBySuccessPopupAndTheGuestSave()
     {
         Board.Play(1, 1);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop: a fixed 1/30 s frame steps Awake/Start/Update,
-// coroutines, the tween hook and pending destroys and scene loads. The Player drives it.
+// the work posted to the loop's SynchronizationContext, coroutines, the tween hook and pending
+// destroys and scene loads. The Player drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,22 @@ namespace UnityEngine
         // A counter of hides and prefab instantiations (see FindPath).
         internal static int Seq, PrefabShownAt;
         public static bool QuitRequested;
+        static readonly FrameLoopContext context = new FrameLoopContext();
+
+        /// <summary>As Unity's: work posted from another thread (a timer's) runs on the loop, after Update.</summary>
+        sealed class FrameLoopContext : System.Threading.SynchronizationContext
+        {
+            readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+            public override void Post(System.Threading.SendOrPostCallback d, object state) { posted.Enqueue(() => d(state)); }
+            internal void Run()
+            {
+                while (posted.TryDequeue(out Action a))
+                {
+                    try { a(); }
+                    catch (Exception ex) { Debug.LogException(ex); }
+                }
+            }
+        }
 
         internal static IEnumerable<GameObject> Live { get { return live.Where(g => !g.destroyed).ToArray(); } }
         internal static void Register(GameObject go) { live.Add(go); }
@@ -131,6 +148,7 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance(FrameTime);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             foreach (GameObject g in live.ToArray())
             {
                 if (g.destroyed || !g.activeInHierarchy) continue;
@@ -145,6 +163,7 @@ namespace UnityEngine
             foreach (string message in new[] { "Update", "LateUpdate" })
                 foreach (MonoBehaviour mb in Behaviours())
                     if (mb.started && mb.enabled) Call(mb, message);
+            context.Run();
             foreach (MonoBehaviour mb in Behaviours())
                 foreach (Coroutine c in mb.routines.ToArray()) Resume(c, false);
             foreach (MonoBehaviour mb in Behaviours())
