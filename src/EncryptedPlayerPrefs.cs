@@ -40,11 +40,10 @@ public static class EncryptedPlayerPrefs {
         return unchecked(RndKey * 73856093);
     }
 
-    // A value saved before the keys were set (a start that skipped the first scene) still reads back.
     private static bool verify(string key, string type, string value) {
         string stored = PlayerPrefs.GetString(key + CHECK_SUFFIX, null);
         if (string.IsNullOrEmpty(stored)) return false;
-        return stored == check(key, type, value, keys) || stored == check(key, type, value, null);
+        return stored == check(key, type, value, keys);
     }
 
     private static string check(string key, string type, string value, string[] secret) {

@@ -21,6 +21,12 @@ public class OwnClassesTests
         Assert.Equal(30, EncryptedPlayerPrefs.GetInt("jewel"));
         PlayerPrefs.SetInt("jewel", 9999);
         Assert.Equal(0, EncryptedPlayerPrefs.GetInt("jewel"));
+
+        string[] keys = EncryptedPlayerPrefs.keys;      // a check made without the secret keys
+        EncryptedPlayerPrefs.keys = null;
+        EncryptedPlayerPrefs.SetInt("jewel", 9999);
+        EncryptedPlayerPrefs.keys = keys;
+        Assert.Equal(0, EncryptedPlayerPrefs.GetInt("jewel"));
     }
 
     [Fact]
