@@ -124,7 +124,6 @@ public class LobbyTests
         Assert.Single(AndroidNotificationCenter.Scheduled);
         Run("resume");
         Assert.Empty(AndroidNotificationCenter.Scheduled);
-        Board.Leave();
     }
 
     [Fact]
