@@ -80,6 +80,17 @@ public static class Harness
     }
 
     public static void Run(params string[] lines) { foreach (string l in lines) Player.Run(l, TextWriter.Null); }
+
+    /// <summary>Runs the lines and returns what the game printed meanwhile (its log, exceptions included).</summary>
+    public static string Logged(params string[] lines)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { Run(lines); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
     public static string Screen() { return string.Join("\n", Player.Screen()); }
     public static SolitaireServer.Request Sent(string script) { return Server.Requests.LastOrDefault(r => r.Script == script); }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using game.define;
@@ -142,19 +141,12 @@ public class LobbyTests
         Run("click Popup gotoGame btn_play", "wait 6");
         Assert.Equal("GameScene2", Engine.LoadedScene);
         Assert.Contains("prefab Popup/18_tutorial_help", Screen());
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Run("click Popup TutorialHelpClick tuto_arrow_r", "click Popup TutorialHelpClick tuto_arrow_r",
-                "click Popup TutorialHelpClick tuto_arrow_r", "click Popup TutorialHelpClick tuto_arrow_r");
-            Assert.Contains("UILabel help_arrow/label_page: 05/05", Screen());
-            Run("click Popup TutorialHelpClick tuto_arrow_l", "click Popup TutorialHelpClick tuto_arrow_l", "wait 2");
-            Assert.Contains("UILabel help_arrow/label_page: 03/05", Screen());
-        }
-        finally { Console.SetOut(console); }
-        Assert.DoesNotContain("Exception", log.ToString());
+        string log = Logged("click Popup TutorialHelpClick tuto_arrow_r", "click Popup TutorialHelpClick tuto_arrow_r",
+            "click Popup TutorialHelpClick tuto_arrow_r", "click Popup TutorialHelpClick tuto_arrow_r");
+        Assert.Contains("UILabel help_arrow/label_page: 05/05", Screen());
+        log += Logged("click Popup TutorialHelpClick tuto_arrow_l", "click Popup TutorialHelpClick tuto_arrow_l", "wait 2");
+        Assert.Contains("UILabel help_arrow/label_page: 03/05", Screen());
+        Assert.DoesNotContain("Exception", log);
     }
 
     [Fact]

@@ -68,16 +68,9 @@ public class TitleTests
             Assert.Contains("UITexture intro_cut: Intro_cut_0", Screen());
 
             // The map drawn up to its top reads a treasure-box row for each of those 80 zones.
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                Run("click Lobby clickIntroSkip", "wait 1");
-                for (int i = 0; i < 4; i++) Run("drag 400 620 400 20 5", "wait 1");
-            }
-            finally { Console.SetOut(console); }
-            Assert.DoesNotContain("Exception", log.ToString());
+            string drag = "drag 400 620 400 20 5";
+            string log = Logged("click Lobby clickIntroSkip", "wait 1", drag, "wait 1", drag, "wait 1", drag, "wait 1", drag, "wait 1");
+            Assert.DoesNotContain("Exception", log);
             Assert.Contains("UILabel Map_Skin/landmark_num800: 800", Screen());
         }
         finally { Harness.StartServer(); }
