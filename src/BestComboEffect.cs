@@ -36,6 +36,7 @@ public class BestComboEffect : tk2dSprite
 			{
 				AudioController.Play(SOUND_TYPE.INGAME_EFF27);	
 			}
+			play();
 		}else
 		{
 			textmoveEffect();
