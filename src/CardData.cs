@@ -411,6 +411,8 @@ public class CardData{
 
 					if (this.m_flcard == null) {
 						this.m_flcard = c_util.LoadSprite(1,spriteName );
+					} else {
+						m_flcard.SetActive(true);
 					}
 					
 					break;
@@ -2149,6 +2151,7 @@ public class CardData{
 					}
 
 					float _time = 0.25f;
+					int _remainIdx = Game._remaincardIdx[Game._remaincardIdx.Count-1];
 					// The teardown runs on the card stored at that index, not on this object.
 					Game.m_card[Game._remaincardIdx[Game._remaincardIdx.Count-1]].RemoveAniAll();
 
@@ -2156,7 +2159,7 @@ public class CardData{
 					Game.spMapCards[Game._remaincardIdx[Game._remaincardIdx.Count-1]].GetComponentInChildren<tk2dSprite>().color = remove_color;
 					HOTween.To(Game.spMapCards[Game._remaincardIdx[Game._remaincardIdx.Count-1]].transform, _time,
 					           new TweenParms ().Prop ("color", remove_color).Ease (EaseType.Linear)
-					                             .OnStepComplete ( effectEnd2)	
+					                             .OnStepComplete ( () => effectEnd2(_remainIdx))	
 					           );
 
 					// A stored 0 is treated as "not set" and leaves m_posX/m_posY unchanged. This
@@ -2293,15 +2296,15 @@ public class CardData{
 		neffectEnd++;
 	}
 	
-	public void effectEnd2()
+	public void effectEnd2(int _idx)
 	{	
-		if(Game.spMapCardIcon[Game._remaincardIdx[Game._remaincardIdx.Count-1]] != null)
+		if(Game.spMapCardIcon[_idx] != null)
 		{
-			c_util.RemoveSprite(Game.spMapCardIcon[Game._remaincardIdx[Game._remaincardIdx.Count-1]]);
+			c_util.RemoveSprite(Game.spMapCardIcon[_idx]);
 		}
-		Game.removespriteData(Game._remaincardIdx[Game._remaincardIdx.Count-1]);
+		Game.removespriteData(_idx);
 		m_isbRemove = true;
-		c_util.RemoveSprite(Game.spMapCards[Game._remaincardIdx[Game._remaincardIdx.Count-1]]);
+		c_util.RemoveSprite(Game.spMapCards[_idx]);
 	}
 	
 	//시간카드
