@@ -45,7 +45,6 @@ public class CardDepthManager
 
             int a = m_layerTotNum ;
             m_dict[ a ] = dummy; 
-            m_container =  m_dict[ a ];
         }
         // When _layernum equals m_layerTotNum the loop does not run and this slot is simply
         // replaced.
@@ -75,7 +74,7 @@ public class CardDepthManager
     {
         for( int i = 1 ; i <= m_layerTotNum ; i++ )
         {
-            if( m_dict[i] == _obj )
+            if( m_dict.ContainsKey( i ) && m_dict[i] == _obj )
             {
                 m_dict[i] = null;
                 m_dict[ _layernum ] = _obj;
@@ -91,7 +90,7 @@ public class CardDepthManager
     {
         for( int i = 1; i <= m_layerTotNum ; i++ )
         {
-            if( m_dict[i] == _obj )
+            if( m_dict.ContainsKey( i ) && m_dict[i] == _obj )
             {
                 m_dict[ i ] = null;
                 m_dict[ m_layerTotNum ] = _obj;
@@ -112,7 +111,19 @@ public class CardDepthManager
             int index = searchIndex( _depth );
             
             if( m_dict.ContainsValue( _child ) )
+            {
+                int oldDepth = 0;
+                foreach( KeyValuePair< int, object > pair in m_dict )
+                {
+                    if( pair.Value == _child )
+                    {
+                        oldDepth = pair.Key;
+                        break;
+                    }
+                }
+                m_dict[ oldDepth ] = otherchild;
                 m_dict[ _depth ] = _child;
+            }
         }
     }
     
@@ -123,7 +134,7 @@ public class CardDepthManager
     
     public uint getObjNum()
     {
-        return ( uint )m_container;
+        return System.Convert.ToUInt32( m_container );
     }
     
     public void swapChildren( object _child1, object _child2 )
