@@ -128,8 +128,6 @@ public class CardEventManager {
 				);
 			}
 			else if(FuncIndex == ChangeC ){
-				// Unlike most branches, ChangeCard and HoldLockCard take their count from a static
-				// member, not from CardDataobj.
 				targetCard = new ChangeCard (
 					targetCard.m_posX, 				
 					targetCard.m_posY, 				
@@ -137,7 +135,7 @@ public class CardEventManager {
 					targetCard.m_value, 					
 					targetCard.m_isMissionCard, 			
 					targetCard.m_isEvertCard, 				
-					ChangeCard.m_changeCount
+					(CardDataobj is ChangeCard ? (CardDataobj as ChangeCard).m_changeCount : 0)
 					);
 			}
 			else if(FuncIndex == GoldC ){
@@ -451,7 +449,7 @@ public class CardEventManager {
 					targetCard.m_value, 					
 					targetCard.m_isMissionCard, 			
 					targetCard.m_isEvertCard, 				
-					ChangeCard.m_changeCount
+					(CardDataobj is ChangeCard ? (CardDataobj as ChangeCard).m_changeCount : 0)
 					);
 			}
 			else if(FuncIndex == GoldC ){

@@ -158,10 +158,10 @@ public class CarpetCard : CardData
 public class ChangeCard : CardData
 {
     /// <summary>
-    /// Static, so every change card shares one interval and the last one constructed sets it for
-    /// all; a value of 0 makes the modulo in turncountSetting throw.
+    /// Held per card, so each change card keeps the interval it was constructed with; a value of 0
+    /// makes the modulo in turncountSetting throw.
     /// </summary>
-    public static int m_changeCount = 0;
+    public int m_changeCount = 0;
     public static int _rate;
 
     public ChangeCard(int _x, int _y, int _z, int _value, bool _isMissionCard, bool _isEvertCard, int _changeCount)
