@@ -40,8 +40,8 @@ public class ComboTextSystem :MonoBehaviour
 		UIComboAniPrefab = new List<GameObject>();
 		_UIComboAni = new List<BoneAnimation>();
 		
-		TextComboAniPrefab = new GameObject();
-		_TextComboAni = new BoneAnimation();		
+		TextComboAniPrefab = null;
+		_TextComboAni = null;		
 	}
 	
 	
