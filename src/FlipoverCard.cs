@@ -36,6 +36,7 @@ public class FlipoverCard : tk2dSprite
 	/// </summary>
 	public void  playflipoverback()
 	{
+		m_isplaying = true;
 		if(game.define.GLOBAL_SM.Christmas_Card_Skin){
 			spFlipover = c_util.LoadSprite(4 ,"christmas_card_" + Game.C_shuffleCard.m_cardColor+Game.m_undoNum);
 		}else if (game.define.GLOBAL_SM.bPatrick_Skin_Card) {
@@ -103,6 +104,7 @@ public class FlipoverCard : tk2dSprite
 	{
 		c_util.RemoveSprite(spFlipover);
 		spFlipover = null;
+		m_isplaying = false;
 		Game.FlbackCardDeck();
 		// The static deck back is shown only while the deck still holds cards.
 		if(Game.C_gameData.m_cardDeck.Count != 0){
