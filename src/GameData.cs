@@ -450,7 +450,7 @@ public class GameData
             else
             {
                 // Each later run goes after the previous run's index, keeping runs in order.
-                _insertIndex = betweenRan(indexArr[i - 1] + 1, card_rest);
+                _insertIndex = betweenRan(indexArr[i - 1] + betweenComboNum, card_rest);
             }
 
             comboCardCount -= betweenComboNum;
@@ -490,6 +490,11 @@ public class GameData
                 }
             }
             returnArr.Add(_originalArr[i]);
+        }
+
+        if (_index >= _originalArr.Count)
+        {
+            returnArr.AddRange(_combineArr);
         }
 
         return returnArr;
