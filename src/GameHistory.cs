@@ -300,7 +300,7 @@ public class GameHistory
 	/// <param name="_isDelete">If set to <c>true</c> is delete.</param>
 	private CardData getLastHistoryData(bool _isDelete = true)
 	{
-		if (m_history.Count == 0)
+		if (m_historyData.Count == 0)
 		{
 			return null;
 		}
