@@ -172,10 +172,14 @@ public class HatEffectController : MonoBehaviour {
 	
 	#region private
 	private void createHat (List<CardData> temp, int i) {
-		// Retries by recursion until it draws a card without a hat, so temp needs at least one
-		// such card; an empty temp throws on temp[0].
-		int random = UnityEngine.Random.Range (0, temp.Count);
-		CardData ran = temp [random];
+		// Draws only from cards without a hat; when none is left the slot stays vacant.
+		List<CardData> free = temp.FindAll (c => !c.isHat && !Game.m_card[Game.getcard(c.m_posX, c.m_posY, c.m_posZ)].isHat);
+		if (free.Count == 0) {
+			hatCardList [i] = null;
+			return;
+		}
+		int random = UnityEngine.Random.Range (0, free.Count);
+		CardData ran = free [random];
 		hatCardList [i] = ran;
 		
 		if (!hatCardList [i].isHat && !Game.m_card[Game.getcard(hatCardList [i].m_posX, hatCardList [i].m_posY, hatCardList [i].m_posZ)].isHat) { // 중절모 가 없는 좌표가 나왔을 때
@@ -322,7 +326,9 @@ public class HatEffectController : MonoBehaviour {
 			int i = int.Parse(utEvent.spriteTransform.parent.transform.parent.transform.parent.name.Substring("hatmoveAni_".Length));
 			if (HatIcon [i] != null) {
 				HatIcon [i].SetActive (true);
-				Game.spMapCards [i].transform.rotation = Quaternion.Euler (0f, 0f, 0f);
+				if (hatCardList [i] != null) {
+					Game.spMapCards [Game.getcard (hatCardList [i].m_posX, hatCardList [i].m_posY, hatCardList [i].m_posZ)].transform.rotation = Quaternion.Euler (0f, 0f, 0f);
+				}
 				HatIcon [i].transform.rotation = Quaternion.Euler (0f, 0f, 0f);
 				try {
 					HatCount [i] = GameObject.Find (HatIcon [i].name + "/txt_hatcount");
