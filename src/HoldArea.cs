@@ -8,6 +8,9 @@ public class HoldArea:tk2dSprite
 	/* index */ 
 	public static int m_index;
 	
+	/* index of this area */
+	private int m_slotIndex;
+	
 	/* is use Able */
 	public bool m_isUseAble;
 
@@ -19,9 +22,10 @@ public class HoldArea:tk2dSprite
 	 */
 	public HoldArea(int _index)
 	{
-		// m_index is static, so every HoldArea shares one index and the last constructed area
-		// decides the slot rule for all of them.
+		// m_index is static, so every HoldArea shares one index; each area keeps its own copy
+		// for the slot rule.
 		m_index = _index;	
+		m_slotIndex = _index;
 		
 		this.stateSetting();
 	}
@@ -65,7 +69,7 @@ public class HoldArea:tk2dSprite
 	{
 		// Without the hold bonus only indices 0 and 1 stay usable; this never sets the flag back
 		// to true.
-		if(!Game.C_gameData.m_IsHoldPlus && m_index > 1)
+		if(!Game.C_gameData.m_IsHoldPlus && m_slotIndex > 1)
 		{
 			this.m_isUseAble = false;
 		}
@@ -102,13 +106,12 @@ public class HoldArea:tk2dSprite
 		}
 		
 		// is exception check
-		this.m_isUseAble = true;
-		// The flag is forced true just above, so this branch always runs and a locked slot can
-		// still take a card.
+		this.m_isUseAble = (this.m_holdCard == null);
+		this.stateSetting();
+		// The flag is recomputed just above, so a locked or occupied slot takes no card.
 		if(this.m_isUseAble)
 		{// ok to check no using
-			// An occupied slot takes no new card, but pointer and highlight settings below still
-			// refresh.
+			// An occupied slot takes no new card.
 			if(this.m_holdCard == null)
 			{// is not have card
 				
