@@ -23,7 +23,6 @@ public class JokerWindow:tk2dSprite
 	
 	public JokerWindow()
 	{
-		btn_buyjoker = GameObject.Find("help_jokerplus");
 	}
 	
 	
@@ -32,6 +31,10 @@ public class JokerWindow:tk2dSprite
 	/// </summary>
 	public void init()
 	{
+		if(btn_buyjoker == null)
+		{
+			btn_buyjoker = GameObject.Find("help_jokerplus");
+		}
 		btn_buyjoker.SetActive(false);
 		
 		m_buyLimit = 1;
