@@ -216,8 +216,9 @@ public class MessageContinue : MonoBehaviour
 			ItemWand.SetActive(true);
 			ItemHammer.SetActive(true);
 			
+			Vector3 wandOffset = ItemWand.transform.localPosition - ItemHammer.transform.localPosition;
 			ItemHammer.transform.localPosition = new Vector3(-69 ,0,0);
-			ItemWand.transform.localPosition = new Vector3(-69 ,0,0);
+			ItemWand.transform.localPosition = ItemHammer.transform.localPosition + wandOffset;
 			
 			
 			if ( Game.C_gameData.m_hammerItemNum == 0)
