@@ -271,7 +271,7 @@ public class MessageWindow : tk2dSprite {
         // Hold time as passed by the caller: 2000 for goals and game over, 4300 for complete, -1
         // for continue.
         messageHoldTime = _holdTime;
-        currentMessage = _msg as GameObject;
+        currentMessage = _msg;
     }
     
     //fail, clear 시 particle 대기
@@ -416,6 +416,7 @@ public class TimerWorker {
 
     public TimerWorker() {
         mainTimer = new Timer(TIMER_TICK);
+        mainTimer.Elapsed += delegate { onTick(null); };
     }
 
     void Start() {
@@ -430,7 +431,6 @@ public class TimerWorker {
 
     public void stop() {
         mainTimer.Stop();
-        mainTimer.Start();
     }
 
     public void startStack() {
