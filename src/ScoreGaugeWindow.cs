@@ -22,6 +22,7 @@ public class ScoreGaugeWindow
 
 	private int lastScore;
 	private List<GameObject> spStar;
+	private List<float> starBaseX;
 
 	private List<GameObject> starMarkers;
 
@@ -58,6 +59,11 @@ public class ScoreGaugeWindow
 		spStar.Add(star2);
 		GameObject star3 = GameObject.Find("board_score/bar_star_3");
 		spStar.Add(star3);
+		starBaseX = new List<float>();
+		for (int i = 0; i < spStar.Count; i++)
+		{
+			starBaseX.Add(spStar[i] != null ? spStar[i].transform.localPosition.x : 0f);
+		}
 		starMarkers = new List<GameObject>();
 		GameObject starCheck1 = GameObject.Find("board_score/bar_star_1/star_yellow");
 		starMarkers.Add(starCheck1);
@@ -104,8 +110,8 @@ public class ScoreGaugeWindow
 					position = currentData[i] / (float)maxScore;
 					// Shifts each star mark along the bar by its share of maxScore; with a 187
 					// width, a threshold at half of maxScore moves the mark by 93.5. The shift
-					// adds to the current x, so calling init again moves the marks further.
-					spStar[i].transform.localPosition = new Vector3(spStar[i].transform.localPosition.x + GAUGE_TOTAL_WIDTH * position, spStar[i].transform.position.y, spStar[i].transform.position.z);
+					// starts from the x each mark had when the window was built, so calling init again does not move the marks further.
+					spStar[i].transform.localPosition = new Vector3(starBaseX[i] + GAUGE_TOTAL_WIDTH * position, spStar[i].transform.localPosition.y, spStar[i].transform.localPosition.z);
 				}
 			}
 		}
