@@ -321,6 +321,7 @@ public class SolitaireUtil
                 {
                     carddata.beltsetting(true);
                     carddata.soldierSetting(true);
+                    bool wasActivation = carddata.m_isActivation;
                     carddata.m_isActivation = true;
                     //Lock카드는 자물쇠표시
                     if (carddata is LockCard)
@@ -328,12 +329,12 @@ public class SolitaireUtil
                         (carddata as LockCard).unLockEffect();
                     }
                     //인비지블카드는 표시
-                    if (carddata is BrushCard && !(carddata as BrushCard).m_isActivation)
+                    if (carddata is BrushCard && !wasActivation)
                     {
                         (carddata as BrushCard).turncountSetting();
                     }
 
-                    if (carddata is CarpetCard && !carddata.m_isActivation)
+                    if (carddata is CarpetCard && !wasActivation)
                     {
                         (carddata as CarpetCard).turncountSetting(0);
                     }
@@ -1034,6 +1035,7 @@ public class SolitaireUtil
         {
             // The magnet turns the card into a normal card and moves it onto the deck as the new
             // deck card.
+            var magnetCardType = _carddata.m_type;
             Game.m_card[Game.clickindex].m_type = CardCommon.TYPE_NORMAL_CARD;
             _carddata.m_type = CardCommon.TYPE_NORMAL_CARD;
 
@@ -1110,7 +1112,7 @@ public class SolitaireUtil
             Game.C_gameMannager.C_gameHistory.addHistory(GameHistory.HISTORY_TYPE_BATCH_TO_SHUFFLE_MOVE, Game.m_card[Game.clickindex], Game.clicknum, Game.clickcolor, Game.clickindex);
             CardActivationEfffect();
 
-            if (_carddata.m_type == CardCommon.OBSTACLE_GOLD_CARD)
+            if (magnetCardType == CardCommon.OBSTACLE_GOLD_CARD)
             {
                 int addscore = 1000 + GameCommon.CARD_COMBO_MULTI_SCORE * Game.C_gameData.getcombo();
                 _carddata.scoreTextEffect(addscore.ToString());
@@ -1123,7 +1125,7 @@ public class SolitaireUtil
             //이벤트 스킨용
             if (game.define.GLOBAL_SM.Halloween_Event)
             {
-                if (_carddata.m_type == CardCommon.OBSTACLE_HALLOWEEN_CARD)
+                if (magnetCardType == CardCommon.OBSTACLE_HALLOWEEN_CARD)
                 {
                     game.define.GLOBAL_SM.Halloween_In_Count = 1;
                     game.define.GLOBAL_SM.bHalloween_InGame = true;
@@ -1135,7 +1137,7 @@ public class SolitaireUtil
 
             if (game.define.GLOBAL_SM.Thanks_Event)
             {
-                if (_carddata.m_type == CardCommon.OBSTACLE_THANKS_CARD)
+                if (magnetCardType == CardCommon.OBSTACLE_THANKS_CARD)
                 {
                     game.define.GLOBAL_SM.Thanks_Count++;
                     game.define.GLOBAL_SM.bThanks_InGame = true;
@@ -1144,7 +1146,7 @@ public class SolitaireUtil
 
             if (game.define.GLOBAL_SM.Patrick_Event)
             {
-                if (_carddata.m_type == CardCommon.OBSTACLE_PATRICK_CARD)
+                if (magnetCardType == CardCommon.OBSTACLE_PATRICK_CARD)
                 {
                     game.define.GLOBAL_SM.Get_Patrick_Card = true;
                     Game.spCardName[Game.clickindex] = "Obj_card_" + Game.clickcolor + Game.clicknum;
@@ -1666,7 +1668,7 @@ public class SolitaireUtil
         Vector2 globalPos;
         globalPos = new Vector2(((_point.x + 1) * (CardCommon.CARD_WIDTH * game.define.CONST_VALUE.SCALE_X / 2))
                                     + CardCommon.START_POS_X * game.define.CONST_VALUE.SCALE_X
-                                    + CardCommon.CARD_SPACE_WIDTH * game.define.CONST_VALUE.SCALE_X * _point.y + game.define.CONST_VALUE.FIX_X,
+                                    + CardCommon.CARD_SPACE_WIDTH * game.define.CONST_VALUE.SCALE_X * _point.x + game.define.CONST_VALUE.FIX_X,
                                 (_point.y * (CardCommon.CARD_HEIGHT * game.define.CONST_VALUE.SCALE_Y / 2))
                                     + CardCommon.START_POS_Y * game.define.CONST_VALUE.SCALE_Y
                                     + CardCommon.CARD_SPACE_HEIGHT * game.define.CONST_VALUE.SCALE_Y * _point.y);
