@@ -15,11 +15,10 @@ public class UndoBtnWindow : tk2dSprite
 	private int _undoAfterPlayCount;
 
 	/// <summary>
-	/// Looks up the button by scene name, so "help_undo" must exist at construction.
+	/// Looks up the button by scene name, so "help_undo" must exist when the button is first shown or hidden.
 	/// </summary>
 	public UndoBtnWindow()
 	{
-		m_flUndo = GameObject.Find("help_undo");
 	}
 
 	public void init(bool _isundoUse)
@@ -34,6 +33,9 @@ public class UndoBtnWindow : tk2dSprite
 
 	public void undoExposeSetting(bool _isvisible = false)
 	{
+		if (m_flUndo == null)
+			m_flUndo = GameObject.Find("help_undo");
+
 		if(m_flUndo != null)
 		{
 			// Refreshes the card under Game._x/_y/_z so clicknum reflects it before the joker
