@@ -38,8 +38,8 @@ public class c_timeController : MonoBehaviour
                 (int) (game.define.GLOBAL_SM.thanks_finish_curtime - nowtime).TotalSeconds;
         }
 
-        // The event flag clears only when both counters read exactly 0.
-        if (game.define.GLOBAL_SM.Thanks_Event_Time == 0 && game.define.GLOBAL_SM.Thanks_Event_Finish_Time == 0)
+        // The event flag clears only when both counters read 0 or less.
+        if (game.define.GLOBAL_SM.Thanks_Event_Time <= 0 && game.define.GLOBAL_SM.Thanks_Event_Finish_Time <= 0)
             game.define.GLOBAL_SM.Thanks_Event = false;
     }
 
@@ -62,7 +62,7 @@ public class c_timeController : MonoBehaviour
         }
 
         // Only the main event time decides the flag. The card skin timer counts on its own.
-        if (game.define.GLOBAL_SM.Christmas_Event_Time == 0)
+        if (game.define.GLOBAL_SM.Christmas_Event_Time <= 0)
             game.define.GLOBAL_SM.Christmas_Event = false;
     }
 
@@ -76,8 +76,8 @@ public class c_timeController : MonoBehaviour
                 (int)(game.define.GLOBAL_SM.jewel_event_sale_curtime - nowtime).TotalSeconds;
         }
 
-        // The flag clears only when the sale counter reads exactly 0.
-        if (game.define.GLOBAL_SM.Jewel_Event_Sale_Time == 0)
+        // The flag clears only when the sale counter reads 0 or less.
+        if (game.define.GLOBAL_SM.Jewel_Event_Sale_Time <= 0)
             game.define.GLOBAL_SM.Jewel_Event = false;
     }
 
@@ -91,8 +91,8 @@ public class c_timeController : MonoBehaviour
                 (int)(game.define.GLOBAL_SM.valentineday_event_sale_curtime - nowtime).TotalSeconds;
         }
 
-        // The flag clears only when the sale counter reads exactly 0.
-        if (game.define.GLOBAL_SM.Valentineday_Event_Sale_Time == 0)
+        // The flag clears only when the sale counter reads 0 or less.
+        if (game.define.GLOBAL_SM.Valentineday_Event_Sale_Time <= 0)
             game.define.GLOBAL_SM.Valentineday_Event = false;
     }
 
@@ -104,8 +104,8 @@ public class c_timeController : MonoBehaviour
             game.define.GLOBAL_SM.Sync_Event_Time = (int) (game.define.GLOBAL_SM.sync_event_curtime - nowtime).TotalSeconds;
         }
 
-        // The flag clears only when the counter reads exactly 0.
-        if (game.define.GLOBAL_SM.Sync_Event_Time == 0)
+        // The flag clears only when the counter reads 0 or less.
+        if (game.define.GLOBAL_SM.Sync_Event_Time <= 0)
             game.define.GLOBAL_SM.Sync_Event = false;
     }
 
@@ -119,8 +119,8 @@ public class c_timeController : MonoBehaviour
                 (int)(game.define.GLOBAL_SM.patrick_event_curtime - nowtime).TotalSeconds;
         }
 
-        // The flag clears only when the counter reads exactly 0.
-        if (game.define.GLOBAL_SM.Patrick_Event_Time == 0)
+        // The flag clears only when the counter reads 0 or less.
+        if (game.define.GLOBAL_SM.Patrick_Event_Time <= 0)
             game.define.GLOBAL_SM.Patrick_Event = false;
     }
 }
