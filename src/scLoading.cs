@@ -21,6 +21,12 @@ public class scLoading : MonoBehaviour
 	/// from GLOBAL_SM.bLogin, which holds the global logged-in state.
 	/// </summary>
 	bool bLogin = false;  
+
+	/// <summary>
+	/// Form fields of the last GAME_END request sent from this scene, so a retry resends them
+	/// without repeating the result side effects.
+	/// </summary>
+	Dictionary<string, string> resultPostArgs = null;
 	
 	/// <summary>
 	/// Picks the work for this scene from CURRENT_STATE. retry_type records which request Update
@@ -69,10 +75,10 @@ public class scLoading : MonoBehaviour
 		if (GLOBAL_SM.bRetry_net){
 			GLOBAL_SM.bRetry_net = false;
 			if (GLOBAL_SM.retry_type == game.define.GAME_STATE.NETWORK_CLEAR){
-				resultPost(0);
+				resendResultPost(0);
 			}
 			else if(GLOBAL_SM.retry_type == game.define.GAME_STATE.NETWORK_FAIL){
-				resultPost(1);
+				resendResultPost(1);
 			}
 			else if(GLOBAL_SM.retry_type == game.define.GAME_STATE.NETWORK_LOGIN){
 				// bGameInfo stops a second GAME_INFO request while one is outstanding. Without it,
@@ -363,6 +369,8 @@ public class scLoading : MonoBehaviour
 					StartCoroutine(startPOST_Http(game.define.URL.GAME_END, post));
 				else
 	                startPOST(game.define.URL.GAME_END, post);
+				
+				resultPostArgs = post;
 				
 				// A helped game clears the help popup state the next time it is shown.
 				if(GLOBAL_SM.LastHelpUserID != string.Empty){
@@ -835,6 +843,17 @@ public class scLoading : MonoBehaviour
 			//connection lost
 			c_util.connectionLost();
 		}
+	}
+	
+	private void resendResultPost(int idx){
+		if (resultPostArgs == null){
+			resultPost(idx);
+			return;
+		}
+		if(game.define.CONST_VALUE.BEST_HTTP_HTTPS)
+			StartCoroutine(startPOST_Http(game.define.URL.GAME_END, resultPostArgs));
+		else
+			startPOST(game.define.URL.GAME_END, resultPostArgs);
 	}
 	
 	/// <summary>
