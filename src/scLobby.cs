@@ -651,12 +651,12 @@ public class scLobby : MonoBehaviour {
 		// The key waiting time is read from the tBoxObj row at max_level / 10 - 1. The free-key
 		// countdown restarts only when the lobby opens on the first level of a zone.
 		if(CONST_VALUE.UPDATE_MODE) {
-			GLOBAL_SM.m_key_waiting_time = int.Parse(c_xmlLoad.tBoxObj[(GLOBAL_SM.max_level/10)-1]["key_waiting_time"]) ;
+			GLOBAL_SM.m_key_waiting_time = int.Parse(c_xmlLoad.tBoxObj[Mathf.Max(0, (GLOBAL_SM.max_level/10)-1)]["key_waiting_time"]) ;
 			if(GLOBAL_SM.max_level % 10 == 1) {
 				if(GLOBAL_SM.bLogin) {
 					// free_key_curtime is the absolute moment the free key becomes due;
 					// runFreeKeyTime measures against it.
-					GLOBAL_SM.m_free_key_waiting_time = int.Parse(c_xmlLoad.tBoxObj[(GLOBAL_SM.max_level/10)-1]["free_key_waiting_time"]) ;
+					GLOBAL_SM.m_free_key_waiting_time = int.Parse(c_xmlLoad.tBoxObj[Mathf.Max(0, (GLOBAL_SM.max_level/10)-1)]["free_key_waiting_time"]) ;
 					
 					GLOBAL_SM.free_key_curtime = DateTime.Now.AddSeconds((float)GLOBAL_SM.m_free_key_waiting_time);
 				}
@@ -2914,7 +2914,7 @@ public class scLobby : MonoBehaviour {
 		
 		// Holds over 0.35 s fling by the last segment only; quicker swipes use the whole gesture.
 		if((touchEndTime - touchStartTime).TotalSeconds > 0.35f) {
-			scrollAmount = T_Y3 - T_Y2;
+			scrollAmount = T_Y3 - (T_Y2 == 0 ? T_Y1 : T_Y2);
 		}
 		else {
 			scrollAmount = T_Y3 - T_Y;
@@ -3316,7 +3316,7 @@ public class scLobby : MonoBehaviour {
 		// landmarks appear while the map moves.
 		if(CONST_VALUE.MAP_SCROLL_Y < 0) {
 			bef = GLOBAL_SM.max_levelzone;
-			aft = -(int)(CONST_VALUE.MAP_SCROLL_Y / 640f);
+			aft = -(int)(((Map_Skin.transform.position.y)/CONST_VALUE.NGUI_SCALE) / 640f) + 1;
 		} else {
 			bef = -(int)(((Map_Skin.transform.position.y)/CONST_VALUE.NGUI_SCALE) / 640f);
 			aft = GLOBAL_SM.max_levelzone + 1;
