@@ -491,9 +491,9 @@ public partial class scPopup : MonoBehaviour {
 
 		if (cntBooster != 0)
 		{
-			// A booster entry is added only when exactly one booster request exists, but
-			// IdxBooster is still set whenever cntBooster is non-zero.
-			if (cntBooster == 1)
+			// A booster entry is added whenever a booster request exists, and IdxBooster
+			// points at it.
+			if (cntBooster >= 1)
 				AddMcItem("icon_mc_03","More cards for you!", "Send more cards!", "txt_acceptsend", "mc_booster",boosterPictureList,boosterUidList);
 
 			
