@@ -243,7 +243,8 @@ public partial class scPopup : MonoBehaviour
 		case "jewel":
 			GameObject.Find (strname + "coin").SetActive (false);
 			GameObject.Find (strname + "heart").SetActive (false);
-			GameObject.Find (strname + "question").SetActive (false);
+			if(strname != "HR_")
+				GameObject.Find (strname + "question").SetActive (false);
 			GameObject.Find (strname + "magicshop").SetActive (false);
 			// The jewel type reuses the "item" sprite child. It has no jewel child of its own in
 			// this layout, so "item" is left active.
