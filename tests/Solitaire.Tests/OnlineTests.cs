@@ -151,6 +151,21 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void J7_J21_AResultWhosePostFailedIsSentAgainAndGivesOneLifeBack()
+    {
+        Online();
+        Board.Ball(1);
+        Board.Go();
+        int lives = GLOBAL_SM.lifeCnt;
+        StopServer();
+        try { Run("click Popup TouchCheat", "wait 10"); }
+        finally { StartServer(); }
+        Run("wait 6");
+        Assert.Equal("LobbyScene", Engine.LoadedScene);
+        Assert.Equal(lives + 1, GLOBAL_SM.lifeCnt);      // one life back, however often the post was sent again
+    }
+
+    [Fact]
     public void J8_AGuestLogsInFromTheLevelsResultIntoTheServersLobby()
     {
         Title();
