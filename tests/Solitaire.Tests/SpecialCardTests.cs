@@ -154,6 +154,13 @@ public class SpecialCardTests : System.IDisposable
         Play(2);
         Assert.True(Board.Gone(2));
         Assert.Equal(deck + 2, Board.Deck);
+
+        Level(12);                                       // the magnet takes the gold card with the same bonus
+        score = Game.C_gameData.getscore();
+        combo = Game.C_gameData.getcombo();
+        Board.Use("item_mag", 3);
+        Assert.True(Board.Gone(3));
+        Assert.Equal(score + 1000 + GameCommon.CARD_COMBO_MULTI_SCORE * combo, Game.C_gameData.getscore());
     }
 
     [Fact]
