@@ -1948,7 +1948,7 @@ public class Game : MonoBehaviour {
 							if (C_gameMannager.getShuffleCardHistorySize() == 1){
 								return;
 							}
-							if (C_shuffleCard.m_value == 14){
+							if (C_shuffleCard.m_value == CardCommon.CARD_NUMBER_JOKER){
 								return;
 							}
 							CardMotion.IS_PLAYING_MOTION = false;
@@ -1970,7 +1970,7 @@ public class Game : MonoBehaviour {
 							if (C_gameMannager.getShuffleCardHistorySize() == 1){
 								return;
 							}
-							if (C_shuffleCard.m_value == 14){
+							if (C_shuffleCard.m_value == CardCommon.CARD_NUMBER_JOKER){
 								return;
 							}
 							CardMotion.IS_PLAYING_MOTION = false;
@@ -2570,8 +2570,8 @@ public class Game : MonoBehaviour {
 		if(_card !=null && !(_card is MultiLifeCard )){			
 			shuffCardDataChange(_card.m_value, _card.m_cardColor);
 		}else if(_joker == 1){
-			shuffCardDataChange(14, _card.m_cardColor);
-			_num = 14;
+			shuffCardDataChange(CardCommon.CARD_NUMBER_JOKER, _card.m_cardColor);
+			_num = (uint)CardCommon.CARD_NUMBER_JOKER;
 		}else if(_skill > 0){
 			_num = (uint)_skill;
 			shuffCardDataChange((int)_num);

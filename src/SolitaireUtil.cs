@@ -218,7 +218,7 @@ public class SolitaireUtil
                     }
                     else
                     {
-                        if (Game.C_shuffleCard.m_value == 14)
+                        if (Game.C_shuffleCard.m_value == CardCommon.CARD_NUMBER_JOKER)
                             return false;
                     }
                 }
