@@ -449,7 +449,7 @@ public class GameData
             }
             else
             {
-                // Each later run goes after the previous run's index, keeping runs in order.
+                // Each later run goes after the end of the previous run, keeping runs whole and in order.
                 _insertIndex = betweenRan(indexArr[i - 1] + betweenComboNum, card_rest);
             }
 
