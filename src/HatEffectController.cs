@@ -181,12 +181,7 @@ public class HatEffectController : MonoBehaviour {
 		int random = UnityEngine.Random.Range (0, free.Count);
 		CardData ran = free [random];
 		hatCardList [i] = ran;
-		
-		if (!hatCardList [i].isHat && !Game.m_card[Game.getcard(hatCardList [i].m_posX, hatCardList [i].m_posY, hatCardList [i].m_posZ)].isHat) { // 중절모 가 없는 좌표가 나왔을 때
-			startHat (i);
-		} else { // 새로 랜덤주기
-			createHat (temp, i);
-		}
+		startHat (i);
 	}
 	
 	private void startHat (int i) {			
