@@ -341,6 +341,15 @@ public class CardEventManager {
 					(CardDataobj as HatCard).hatCount 
 					);
 			}
+			else if(FuncIndex == HalloweenC ){
+				targetCard = new HalloweenCard (targetCard.m_posX, targetCard.m_posY, targetCard.m_posZ, targetCard.m_value, targetCard.m_isMissionCard, targetCard.m_isEvertCard);
+			}
+			else if(FuncIndex == ThanksC ){
+				targetCard = new ThanksCard (targetCard.m_posX, targetCard.m_posY, targetCard.m_posZ, targetCard.m_value, targetCard.m_isMissionCard, targetCard.m_isEvertCard);
+			}
+			else if(FuncIndex == PatrickC ){
+				targetCard = new PatrickCard (targetCard.m_posX, targetCard.m_posY, targetCard.m_posZ, targetCard.m_value, targetCard.m_isMissionCard, targetCard.m_isEvertCard);
+			}
 			
 			c_util.G_LOG(" move targetCard.m_isTimerCard "+targetCard.m_isTimerCard);
 

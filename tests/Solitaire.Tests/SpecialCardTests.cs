@@ -252,8 +252,16 @@ public class SpecialCardTests : System.IDisposable
     }
 
     [Fact]
-    public void EventCardsCountWhilePlayed()
+    public void EventCardsPlayAsPlainCardsWhileOff_CountWhilePlayed()
     {
+        Level(20);                                       // events off: Halloween card 0 on card 1, card 9 under both
+        Play(1);
+        Play(0);
+        Assert.True(Board.Gone(1) && Board.Gone(0));
+        Board.Draw();
+        Play(9);
+        Assert.True(Board.Gone(9));                      // the played card 0 no longer covers it after the draw
+
         Level(20);                                       // Halloween 0, Thanks 4, Patrick 8
         GLOBAL_SM.Halloween_Event = GLOBAL_SM.Thanks_Event = GLOBAL_SM.Patrick_Event = true;   // as when logged in
         GLOBAL_SM.Halloween_In_Count = GLOBAL_SM.Thanks_Count = 0;
