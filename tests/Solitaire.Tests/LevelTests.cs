@@ -197,14 +197,14 @@ public class LevelTests : System.IDisposable
         Assert.Equal(4, GLOBAL_SM.lifeCnt);
 
         Harness.ClosePopups();
-        c_xmlLoad.gameInfoObj[3]["mission_time"] = "6";
+        c_xmlLoad.gameInfoObj[3]["mission_time"] = "20";   // 18 hammer uses take up to 12 real seconds here
         Board.Ball(4);
         Board.Go();
         SHOP.INGAME_ITEM_COUNT[SHOP.HAMMER] = 99;
         Game.InGameItemCountSetting();
         for (int i = 0; i < 18; i++) Board.Use("item_hammer", i);    // the target cards too, in time
         Assert.True(Game.b_finish);
-        Board.Run("sleep 6");                            // the end of the level outlasts the goal
+        Board.Run("sleep 20");                           // the end of the level outlasts the goal
         Board.Wait(12);
         Assert.Equal(GAME_STATE.POPUP_CLEARPOPUP, GLOBAL_SM.popup_idx);
     }
