@@ -1465,12 +1465,11 @@ public class c_xmlLoad : MonoBehaviour {
 							
 							for(int k = 0; k < childNode2.ChildNodes[j].Attributes.Count;k++){
 								keySenderObj[i][j].Add(childNode2.ChildNodes[j].Attributes[k].Name, childNode2.ChildNodes[j].Attributes[k].Value);
-								// The key count grows once per attribute of each sender, and only
-								// in the zone equal to max_levelzone. A sender with three
-								// attributes adds three.
-								if(i == GLOBAL_SM.max_levelzone){
-									GLOBAL_SM.currentKeyCnt++;
-								}
+							}
+							// The key count grows once per sender, and only in the zone equal to
+							// max_levelzone.
+							if(i == GLOBAL_SM.max_levelzone){
+								GLOBAL_SM.currentKeyCnt++;
 							}
 						}
 					}

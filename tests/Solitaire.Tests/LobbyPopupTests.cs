@@ -81,6 +81,11 @@ public class LobbyPopupTests : IDisposable
     [Fact]
     public void J14_TheGateAfterLevelSixtyAsksFriendsBuysKeysWithJewelsAndOpens()
     {
+        Lobby(true, 55);
+        Harness.Server.Player.KeysOf(Harness.Server.Player.Zone).Add("1002");   // a friend's key for this zone's gate
+        WinLevel();
+        Assert.Equal(1, GLOBAL_SM.currentKeyCnt);       // the clear's reply counts it once
+
         Lobby(true, 61);
         Click("Lobby clickLock");
         Assert.True(Shown("07_Unlocknextstage"));           // past level 51 the keys are not free
