@@ -991,7 +991,9 @@ public class Game : MonoBehaviour {
 			hatEffect.gameReset();
 		}
 
-		m_NextCard._totalShuffle = C_gameData.m_cardDeck.Count;
+		if(game.define.CONST_VALUE.NEXT_CARD_SKILL){
+			m_NextCard._totalShuffle = C_gameData.m_cardDeck.Count;
+		}
         c_util.G_LOG("5555555555555555");
 	}
 
@@ -1254,7 +1256,7 @@ public class Game : MonoBehaviour {
 		
 		// When the next-card skill has a value queued, that value is used; otherwise a random
 		// value is drawn.
-		ShuffleCardChange(0, null, false, m_NextCard.n_NextCardNum);
+		ShuffleCardChange(0, null, false, game.define.CONST_VALUE.NEXT_CARD_SKILL ? m_NextCard.n_NextCardNum : 0);
 		
 		// Drawing from the deck ends the current combo (addCombo(true)), before the pointer and
 		// mission checks run.

@@ -130,7 +130,8 @@ public class KnifeCard :  CardData
                 int check = Game.C_gameData.getCardNum();
                 Game.C_gameData.removeCardNum(check);
                 Game.txtSetting();
-                Game.m_NextCard.RemoveNextCard();
+                if (game.define.CONST_VALUE.NEXT_CARD_SKILL)
+                    Game.m_NextCard.RemoveNextCard();
             }
             Game.s_util.CheckMissonClear();
         }

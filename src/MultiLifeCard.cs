@@ -53,7 +53,8 @@ public class MultiLifeCard :  CardData
                         // The first match still takes the open card and the next card as a regular
                         // move would.
                         Game.ShuffleCardChange(0, this ,false,0 );
-                        Game.m_NextCard.RemoveNextCard();
+                        if (game.define.CONST_VALUE.NEXT_CARD_SKILL)
+                            Game.m_NextCard.RemoveNextCard();
                         scoreTextEffect(null, false);
                         if (m_lifeNum == 1)
                         {

@@ -66,6 +66,17 @@ public class LevelTests : System.IDisposable
         Assert.Equal(deck - 1, Board.Deck);
         Assert.Equal(0, Game.C_gameData.getcombo());
         Assert.Equal(2, Game.C_gameData.m_bestCombo);
+
+        CONST_VALUE.NEXT_CARD_SKILL = false;            // a build without the next-card skill has no NextCard
+        Game.m_NextCard = null;
+        try
+        {
+            Board.Play(1, 1);
+            deck = Board.Deck;
+            Board.Draw();
+            Assert.Equal(deck - 1, Board.Deck);
+        }
+        finally { CONST_VALUE.NEXT_CARD_SKILL = true; }
     }
 
     [Fact]
