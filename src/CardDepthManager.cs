@@ -150,15 +150,15 @@ public class CardDepthManager
     }
 
     /// <summary>
-    /// Returns the last index when the container count is positive, otherwise zero.
+    /// Returns the last index when the layer count is positive, otherwise zero.
     /// </summary>
     public int searchIndex( int _depth )
     {
         
-        if( ( int )m_container > 0 )
+        if( m_layerTotNum > 0 )
         {
             int startIdx = 0;
-            int endIdx = ( int )m_container - 1;
+            int endIdx = m_layerTotNum - 1;
             
             int setIdx = endIdx;
             

@@ -560,9 +560,9 @@ public class ChangeReverseCard : CardData
 public class DeckCard : MonoBehaviour
 {
     /// <summary>
-    /// Shared by all instances and created when the class is first used.
+    /// Shared by all instances; each draw's flight effect loads its sprite here.
     /// </summary>
-    public static GameObject goDeckCardEffect = new GameObject();
+    public static GameObject goDeckCardEffect;
 }
 
 public class GoldCard : CardData

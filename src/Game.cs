@@ -1146,7 +1146,7 @@ public class Game : MonoBehaviour {
 				break;
 
 			case 2:					
-				c_util.G_LOG(" card Empty "+C_messageWindow.continueMessagePopup(false));
+				c_util.G_LOG(" card Empty ");
 				c_util.G_LOG("Card Empty");
 				game.define.GAME_STATE.CURRENT_STATE = game.define.GAME_STATE.GAME_FAIL_CARD_EMPTY;
 				if(C_messageWindow.continueMessagePopup(false)){
@@ -1366,8 +1366,10 @@ public class Game : MonoBehaviour {
 				}
 				
 			}
-			m_cardDataArr[_RandomInt[UnityEngine.Random.Range(0,_RandomInt.Count)]].obstacle = CardCommon.OBSTACLE_HALLOWEEN_CARD;
-			b_Halloween_Event = true;
+			if(_RandomInt.Count > 0){
+				m_cardDataArr[_RandomInt[UnityEngine.Random.Range(0,_RandomInt.Count)]].obstacle = CardCommon.OBSTACLE_HALLOWEEN_CARD;
+				b_Halloween_Event = true;
+			}
 		}
 
 		// Thanksgiving marks up to Thanks_Card_Amount distinct cards. Candidates exclude obstacles

@@ -35,7 +35,7 @@ public class HoldCardWindow:tk2dSprite
 	{
 		for(int i = 0; i < GameCommon.HOLD_AREA_TOTAL_NUM; i++)
 		{
-			if(m_holdAreaArr[i])
+			if(!ReferenceEquals(m_holdAreaArr[i], null))
 			{
 				m_holdAreaArr[i].init();
 			}

@@ -213,8 +213,7 @@ public class  MissionInfoWindow:tk2dSprite
 	
 	public bool isTimeMission()
 	{
-		// The count must exceed index+1, so an entry that is last in the list counts as absent.
-		if(m_missionData!=null && m_missionData.Count > GameCommon.MISSION_TYPE_TIME + 1)
+		if(m_missionData!=null && m_missionData.Count > GameCommon.MISSION_TYPE_TIME)
 		{
 			return (m_missionData[GameCommon.MISSION_TYPE_TIME] != 0);
 		}
@@ -225,7 +224,7 @@ public class  MissionInfoWindow:tk2dSprite
 	
 	public bool isComboMission()
 	{
-		if(m_missionData!=null && m_missionData.Count > GameCommon.MISSION_TYPE_COMBO + 1)
+		if(m_missionData!=null && m_missionData.Count > GameCommon.MISSION_TYPE_COMBO)
 		{
 			return m_missionData[GameCommon.MISSION_TYPE_COMBO] != 0;
 		}
